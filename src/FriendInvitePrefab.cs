@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class FriendInvitePrefab : MonoBehaviour
+{
+    public UILabel playerName;
+
+    public FriendInvitePrefab()
+    {
+    }
+
+    public void Clicked()
+    {
+        if (GameController.instance.SFXEnabled)
+        {
+            MasterAudio.PlaySound("menu", 1f, null, 0f, null, false, false);
+        }
+    }
+}

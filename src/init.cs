@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class init : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+        // The quality level is applied by index before the main menu loads.
+        QualitySettings.SetQualityLevel(3);
+		Application.LoadLevel("MainMenu");
+	}
+}
