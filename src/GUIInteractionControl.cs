@@ -448,7 +448,7 @@ public class GUIInteractionControl : MonoBehaviour
         {
             
         }
-        else if (GameController.instance.gameData.gameType == GameTypeEnum.GameType.HotSeat)
+        else if (GameController.instance.gameData.gameType == GameTypeEnum.GameType.PassAndPlay)
         {
             playerTurnPopUp.SetActive(true);
             

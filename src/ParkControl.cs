@@ -61,6 +61,6 @@ public class ParkControl : MonoBehaviour
 
     void CameraReturn()
     {
-        Camera.main.gameObject.GetComponent<CameraControl>().ReturnToOrigin();
+        Camera.main.gameObject.GetComponent<CameraControl>().ReturnToOrigin(false);
     }
 }

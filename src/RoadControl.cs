@@ -192,7 +192,7 @@ public class RoadControl : MonoBehaviour
 			}
 			}
 
-		if (GameController.instance.selectedTile.m_type == Tile.TileType.road){
+		if (GameController.instance.selectedTile.m_type == Tile.TileType.taxi){
 			if (PlayerPrefs.GetInt ("taxiTutorial") == 0){
 					TutorialControl.instance.ShowTaxiTutorial(scored);
 				}else{

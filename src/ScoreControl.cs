@@ -487,7 +487,7 @@ public class ScoreControl : MonoBehaviour
 			if(!includedSquares.Contains(t.currentTileData)  && t.currentTileData.road)
 			{
 				includedSquares.Add(t.currentTileData);
-				int tileRoadLength = t.roadControl.GetRoadLength(t.gameObject.transform.position);
+				t.roadControl.GetRoadLength(t.gameObject.transform.position);
 				int connections = t.roadControl.connectedRoads.Count;
 				count++;
 				if(connections >1)

@@ -197,7 +197,7 @@ public class TaxiTilePrefab : MonoBehaviour {
                 impacts[i].gameObject.transform.position = new Vector3(TaxiPositions[2][i].position.x, TaxiPositions[2][i].position.y - 0.1f, TaxiPositions[2][i].position.z);
                 smokes[i].gameObject.transform.position = new Vector3(TaxiPositions[2][i].position.x, TaxiPositions[2][i].position.y - 0.1f, TaxiPositions[2][i].position.z);
             }
-            else if (roadType == RoadTypeEnum.RoadType.Forward)
+            else if (roadType == RoadTypeEnum.RoadType.NS)
             {
                 taxiPrefab.transform.position = new Vector3(TaxiPositions[3][i].position.x, TaxiPositions[3][i].position.y + off, TaxiPositions[3][i].position.z);
                 taxiPrefab.transform.rotation = TaxiPositions[3][i].rotation;
@@ -259,7 +259,7 @@ public class TaxiTilePrefab : MonoBehaviour {
             TaxiStandImpact.gameObject.transform.position = new Vector3(TaxiStandPositions[2].position.x, TaxiStandPositions[2].position.y, TaxiStandPositions[2].position.z);
             TaxiStandSmoke.gameObject.transform.position = new Vector3(TaxiStandPositions[2].position.x, TaxiStandPositions[2].position.y, TaxiStandPositions[2].position.z);
         }
-        else if (roadType == RoadTypeEnum.RoadType.Forward)
+        else if (roadType == RoadTypeEnum.RoadType.NS)
         {
             TaxiStandPrefab.transform.position = new Vector3(TaxiStandPositions[3].position.x, TaxiStandPositions[3].position.y + off, TaxiStandPositions[3].position.z);
             TaxiStandImpact.gameObject.transform.position = new Vector3(TaxiStandPositions[3].position.x, TaxiStandPositions[3].position.y, TaxiStandPositions[3].position.z);

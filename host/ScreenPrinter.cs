@@ -1,0 +1,73 @@
+// The host's "show": prints what the screen would show: the scene, the active popups and panels, the text
+// of every active label, the shown player's board as a 5x5 grid, the dice, and each player's score.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+
+namespace Host
+{
+    public static class Screen
+    {
+        static readonly string[] PanelWords = { "popup", "panel", "menu", "warning", "dialog", "tutorial", "slash", "pad" };
+
+        public static void Show()
+        {
+            Console.WriteLine("scene: " + Engine.LoadedScene);
+            var shown = Engine.Objects.Where(o => o.activeInHierarchy && PanelWords.Any(w => o.name.ToLowerInvariant().Contains(w)))
+                .Select(o => o.name).Distinct();
+            Console.WriteLine("open: " + string.Join(", ", shown));
+            if (AnimatorTimeline.PlayingTake != null)
+                Console.WriteLine("timeline: " + AnimatorTimeline.PlayingTake + " at frame " + AnimatorTimeline.Frame + (AnimatorTimeline.Ended ? " (ended)" : AnimatorTimeline.Paused ? " (paused)" : ""));
+            foreach (Component c in Engine.ActiveOf(typeof(Component)))
+            {
+                string text = c is UILabel l ? l.text : c is TextMesh m ? m.text : c is TMPro.TextMeshPro p ? p.text : null;
+                if (!string.IsNullOrEmpty(text)) Console.WriteLine("label " + c.name + ": " + text.Replace("\n", " / "));
+            }
+            if (Engine.LoadedScene == "MainBoard" && GameController.instance?.currentTiles != null) Board();
+        }
+
+        /// <summary>Each tile as its type's letter, then its road (if any), then * when lit for the roll.</summary>
+        static void Board()
+        {
+            CurrentGameData data = GameController.instance.gameData;
+            Console.WriteLine("board of " + GameController.instance.showingPlayer?.playerNick + ":");
+            for (int row = 1; row <= 5; row++)
+            {
+                var line = new StringBuilder("  ");
+                for (int column = 1; column <= 5; column++)
+                {
+                    Tile t = GameController.instance.currentTiles.FirstOrDefault(x => x.row == row && x.column == column);
+                    string cell = t == null ? "?" : Letter(t.GetTileType()) + (t.currentTileData.road ? ":" + t.currentTileData.roadType : "") + (t.tileActive ? "*" : "");
+                    line.Append(cell.PadRight(8));
+                }
+                Console.WriteLine(line.ToString().TrimEnd());
+            }
+            if (DiceControl.instance != null && data?.diceState != null)
+            {
+                Console.WriteLine("dice: blue " + (int)data.diceState.blueDieFace + ", white " + string.Join(" ",
+                    data.diceState.WhiteDice.Select(d => (int)d.face + (d.taken ? "(taken by " + d.owner + ")" : ""))));
+            }
+            foreach (PlayerInfo p in data.players)
+            {
+                ScoreBoard s = p.playerBoard.scoreBoard;
+                Console.WriteLine("score " + p.playerNick + ": " + s.TotalScore + " (hotel " + s.hotelScore + ", shop " + s.shopScore
+                    + ", taxi " + s.TaxiScore + ", trees lost " + p.playerBoard.treeData.Count(t => t.marked) + ")");
+            }
+        }
+
+        static string Letter(Tile.TileType type)
+        {
+            switch (type)
+            {
+                case Tile.TileType.hotel: return "H";
+                case Tile.TileType.shop: return "S";
+                case Tile.TileType.taxi: return "T";
+                case Tile.TileType.park: return "P";
+                case Tile.TileType.centerPark: return "C";
+                default: return "-";
+            }
+        }
+    }
+}
