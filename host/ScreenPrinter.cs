@@ -10,7 +10,7 @@ namespace Host
 {
     public static class Screen
     {
-        static readonly string[] PanelWords = { "popup", "panel", "menu", "warning", "dialog", "tutorial", "slash", "pad" };
+        static readonly string[] PanelWords = { "popup", "panel", "menu", "warning", "dialog", "tutorial", "slash", "pad", "confirm" };
 
         public static void Show()
         {
@@ -25,6 +25,9 @@ namespace Host
                 string text = c is UILabel l ? l.text : c is TextMesh m ? m.text : c is TMPro.TextMeshPro p ? p.text : null;
                 if (!string.IsNullOrEmpty(text)) Console.WriteLine("label " + c.name + ": " + text.Replace("\n", " / "));
             }
+            foreach (GameListPrefab row in Engine.Active<GameListPrefab>().OrderBy(r => r.transform.position.x))
+                Console.WriteLine("row: " + string.Join(", ", row.playerNames.Where(n => n.gameObject.activeSelf).Select(n => n.text)) + " | "
+                    + row.dateLabel.text + " | " + row.PlayButton.text + (row.CompleteLabel.activeSelf ? " | completed" : ""));
             if (Engine.LoadedScene == "MainBoard" && GameController.instance?.currentTiles != null) Board();
         }
 
@@ -44,10 +47,20 @@ namespace Host
                 }
                 Console.WriteLine(line.ToString().TrimEnd());
             }
+            GUIInteractionControl gui = GUIInteractionControl.instance;
             if (DiceControl.instance != null && data?.diceState != null)
             {
-                Console.WriteLine("dice: blue " + (int)data.diceState.blueDieFace + ", white " + string.Join(" ",
+                Vector3 blue = DiceControl.instance.blueDie.transform.position;
+                int spot = gui.BoardBlueDice.FindIndex(b => Math.Abs(b.transform.position.x - blue.x) < 0.01f && Math.Abs(b.transform.position.z - blue.z) < 0.01f);
+                Console.WriteLine("dice: blue " + (int)data.diceState.blueDieFace + (spot >= 0 ? " on spot " + (spot + 1) : "") + ", white " + string.Join(" ",
                     data.diceState.WhiteDice.Select(d => (int)d.face + (d.taken ? "(taken by " + d.owner + ")" : ""))));
+                Console.WriteLine("dice in rows: " + string.Join(" ", gui.BoardWhiteDice.Select((row, i) => (i + 1) + ":" + string.Join(",", row.DiceInPlace.Select(d => (int)d.currentDiceSide)))));
+            }
+            for (int i = 0; i < data.players.Count && gui.ScoreBlueDice != null; i++)
+            {
+                var icons = gui.ScoreBlueDice[i].Select((o, f) => o.activeSelf ? "blue " + (f + 1) : null)
+                    .Concat(gui.ScoreWhiteDice[i].Select((o, f) => o.activeSelf ? "white " + (f + 1) : null)).Where(x => x != null);
+                if (icons.Any()) Console.WriteLine("tray " + (i + 1) + ": " + string.Join(", ", icons));
             }
             foreach (PlayerInfo p in data.players)
             {

@@ -152,7 +152,8 @@ public class LoadGameData : MonoBehaviour
 		}
         
 		// Only the current dice player's board is built; other boards are built on demand by
-		// loadPlayer.
+		// loadPlayer. The dice follow the loaded data first, since the board lights their rows.
+		DiceControl.instance.SetCurrentDice();
 		CreateBoard(GameController.instance.GetPlayer(GameController.instance.gameData.currentDicePlayer).playerBoard);		
 		LoadPlayerScores(GameController.instance.gameData.currentDicePlayer);
 		SetupDice(GameController.instance.gameData);

@@ -21,10 +21,12 @@ public static class AnimatorTimeline
     static bool loop, paused, hooked;
 
     /// <summary>The take now playing, or null, its frame, and whether it is paused.</summary>
-    public static string PlayingTake { get; private set; }
+    public static string PlayingTake { get { return shown != null && shown.scene == Engine.LoadedScene ? shownName : null; } }
+    static Take shown;
+    static string shownName;
     public static int Frame { get { return (int)frame; } }
     public static bool Paused { get { return paused; } }
-    public static bool Ended { get { return playing == null && PlayingTake != null; } }
+    public static bool Ended { get { return playing == null; } }
 
     /// <summary>Defines a take, as the timeline of the scene being built holds it; it plays only in that scene.</summary>
     public static void AddTake(string name, float fps, int lastFrame, params (int frame, Action call)[] events)
@@ -37,8 +39,9 @@ public static class AnimatorTimeline
 
     public static void PlayFromFrame(string take, int startFrame, bool loop)
     {
-        if (!takes.TryGetValue(take, out playing)) { PlayingTake = null; return; }
-        PlayingTake = take;
+        if (!takes.TryGetValue(take, out playing)) return;
+        shown = playing;
+        shownName = take;
         frame = startFrame;
         AnimatorTimeline.loop = loop;
         paused = false;
@@ -51,7 +54,7 @@ public static class AnimatorTimeline
     {
         if (playing == null || paused) return;
         Take take = playing;
-        if (take.scene != Engine.LoadedScene) { playing = null; PlayingTake = null; return; }
+        if (take.scene != Engine.LoadedScene) { playing = null; return; }
         float from = frame, to = frame + Time.deltaTime * take.fps;
         frame = to;
         foreach (var e in take.events.Where(e => e.frame > from && e.frame <= to).ToList())

@@ -13,6 +13,9 @@ namespace UnityEngine
     public static class Engine
     {
         static readonly List<GameObject> objects = new List<GameObject>();
+        static readonly List<Component> allComponents = new List<Component>();
+        static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+        internal static readonly List<Camera> cameras = new List<Camera>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly List<CoroutineState> coroutines = new List<CoroutineState>();
         static readonly List<Action> frameHooks = new List<Action>();
@@ -37,9 +40,8 @@ namespace UnityEngine
         public static List<T> Active<T>() where T : class { return ActiveOf(typeof(T)).Cast<T>().ToList(); }
         public static List<Component> ActiveOf(Type type)
         {
-            return Objects.Where(o => o.activeInHierarchy)
-                .SelectMany(o => o.components)
-                .Where(c => type.IsInstanceOfType(c) && !c.destroyed && (!(c is Behaviour b) || b.enabledValue))
+            return allComponents
+                .Where(c => type.IsInstanceOfType(c) && !c.destroyed && (!(c is Behaviour b) || b.enabledValue) && c.gameObject.activeInHierarchy)
                 .ToList();
         }
         public static GameObject FindActive(string name)
@@ -50,6 +52,8 @@ namespace UnityEngine
         // ---- lifecycle ----
         internal static void ComponentAdded(Component c)
         {
+            allComponents.Add(c);
+            if (c is MonoBehaviour added) behaviours.Add(added);
             if (building || !(c is MonoBehaviour mb)) return;
             if (c.gameObject.activeInHierarchy && c.gameObject.woken) Wake(mb);
         }
@@ -133,9 +137,7 @@ namespace UnityEngine
 
         static IEnumerable<MonoBehaviour> Live()
         {
-            return Objects.Where(o => o.activeInHierarchy && o.woken)
-                .SelectMany(o => o.components.OfType<MonoBehaviour>())
-                .Where(mb => mb.awoken && mb.enabledValue && !mb.destroyed).ToList();
+            return behaviours.Where(mb => mb.awoken && mb.enabledValue && !mb.destroyed && mb.gameObject.woken && mb.gameObject.activeInHierarchy).ToList();
         }
 
         // ---- frames ----
@@ -222,6 +224,9 @@ namespace UnityEngine
                 go.destroyed = true;
             }
             objects.RemoveAll(o => o.destroyed);
+            allComponents.RemoveAll(x => x.destroyed);
+            behaviours.RemoveAll(x => x.destroyed);
+            cameras.RemoveAll(x => x.destroyed);
         }
 
         // ---- coroutines ----
@@ -312,6 +317,8 @@ namespace UnityEngine
                         var cc = (Component)RuntimeHelpers.GetUninitializedObject(c.GetType());
                         map[c] = cc;
                         copy.components.Add(cc);
+                        allComponents.Add(cc);
+                        if (cc is MonoBehaviour mb) behaviours.Add(mb);
                     }
                 }
                 foreach (GameObject src in tree)

@@ -58,7 +58,7 @@ namespace UnityEngine
     {
         public static Camera main
         {
-            get { return Engine.Objects.Where(o => o.activeInHierarchy && o.name == "Main Camera").Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null); }
+            get { return Engine.cameras.FirstOrDefault(c => !c.destroyed && c.gameObject.activeInHierarchy && c.name == "Main Camera"); }
         }
         public Matrix4x4 projectionMatrix;
         public float fieldOfView = 60f;

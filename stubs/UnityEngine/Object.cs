@@ -85,6 +85,7 @@ namespace UnityEngine
             Component c = (Component)Activator.CreateInstance(type);
             c.owner = this;
             components.Add(c);
+            if (type == typeof(Camera)) Engine.cameras.Add((Camera)c);
             Engine.ComponentAdded(c);
             return c;
         }
