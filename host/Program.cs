@@ -6,6 +6,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using UnityEngine;
 
 namespace Host
@@ -65,7 +66,11 @@ namespace Host
             else Input.Tap(go);
         }
 
-        /// <summary>What an on-screen button's On Click does: Class.Method or Class#N.Method, with an optional argument.</summary>
+        /// <summary>
+        /// What an on-screen button's On Click does: Class.Method or Class#N.Method, with an optional argument
+        /// (an int, a string, or for a byte[] parameter the text's bytes, as a match service hands them on);
+        /// a value the method returns is printed.
+        /// </summary>
         static void Click(string target, string argument)
         {
             int dot = target.LastIndexOf('.');
@@ -82,9 +87,12 @@ namespace Host
             MethodInfo m = type.GetMethods(BindingFlags.Instance | BindingFlags.Public)
                 .Where(x => x.Name == method && x.GetParameters().Length == (argument == null ? 0 : 1))
                 .FirstOrDefault() ?? throw new ArgumentException("no method " + target);
+            Type parameter = argument == null ? null : m.GetParameters()[0].ParameterType;
             object[] args = argument == null ? null
-                : new object[] { m.GetParameters()[0].ParameterType == typeof(int) ? (object)int.Parse(argument) : argument };
-            m.Invoke(found[index - 1], args);
+                : new object[] { parameter == typeof(int) ? int.Parse(argument) : parameter == typeof(byte[]) ? Encoding.UTF8.GetBytes(argument) : argument };
+            object result = m.Invoke(found[index - 1], args);
+            if (m.ReturnType != typeof(void))
+                Console.WriteLine("[host] returned " + (result is byte[] bytes ? Encoding.UTF8.GetString(bytes) : result));
         }
 
         /// <summary>The rolls from now on: blue first, as the inspector sets DebugSettings.ChooseDice and dice.</summary>

@@ -1,5 +1,5 @@
 // The host's "show": prints what the screen would show: the scene, the active popups and panels, the text
-// of every active label, the shown player's board as a 5x5 grid, the dice, and each player's score.
+// of every active label, the shown player's board as a 5x5 grid, the dice, the cars, the turn buttons, and each player's score.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,7 +10,7 @@ namespace Host
 {
     public static class Screen
     {
-        static readonly string[] PanelWords = { "popup", "panel", "menu", "warning", "dialog", "tutorial", "slash", "pad", "confirm" };
+        static readonly string[] PanelWords = { "popup", "panel", "menu", "warning", "dialog", "tutorial", "slash", "pad", "confirm", "showscores" };
 
         public static void Show()
         {
@@ -28,6 +28,13 @@ namespace Host
             foreach (GameListPrefab row in Engine.Active<GameListPrefab>().OrderBy(r => r.transform.position.x))
                 Console.WriteLine("row: " + string.Join(", ", row.playerNames.Where(n => n.gameObject.activeSelf).Select(n => n.text)) + " | "
                     + row.dateLabel.text + " | " + row.PlayButton.text + (row.CompleteLabel.activeSelf ? " | completed" : ""));
+            foreach (Reporter viewer in Engine.Active<Reporter>()) Console.WriteLine("log viewer: " + viewer.draws + " draws");
+            foreach (PlayerFinalScoreUI r in Engine.Active<PlayerFinalScoreUI>())
+                Console.WriteLine("final: " + r.PlayerName.text + " | hotel " + r.HotelScore.text + ", shop " + r.ShopScore.text + ", taxi " + r.TaxiScore.text
+                    + ", trees " + r.TreeScore.text + ", total " + r.TotalScore.text + " | shields " + string.Concat(r.ScoreShields.Select(g => g.activeSelf ? "1" : "0")));
+            if (ScoreUIControl.instance != null && ScoreUIControl.instance.SinglePlayerHighScore.gameObject.activeInHierarchy)
+                Console.WriteLine("achievements: " + string.Join(" ", ScoreUIControl.instance.AchievementTicks.Select(t =>
+                    !t.activeSelf ? "-" : t.GetComponent<TweenScale>().enabled ? "new" : "earned")));
             if (Engine.LoadedScene == "MainBoard" && GameController.instance?.currentTiles != null) Board();
         }
 
@@ -56,6 +63,15 @@ namespace Host
                     data.diceState.WhiteDice.Select(d => (int)d.face + (d.taken ? "(taken by " + d.owner + ")" : ""))));
                 Console.WriteLine("dice in rows: " + string.Join(" ", gui.BoardWhiteDice.Select((row, i) => (i + 1) + ":" + string.Join(",", row.DiceInPlace.Select(d => (int)d.currentDiceSide)))));
             }
+            // Each car by the tile of its road, marked "(driving)" until it reaches its lane's end.
+            Console.WriteLine("cars: " + string.Join(" ", Engine.Active<CarControl>().Where(c => c.parentRoadControl != null).Select(c =>
+            {
+                Transform[] lane = c.parentRoadControl.RightRoad?.pts;
+                bool atEnd = lane != null && lane.Length > 0 && Vector3.Distance(c.transform.position, lane[lane.Length - 1].position) < 0.01f;
+                return c.parentRoadControl.tile.row + "," + c.parentRoadControl.tile.column + (atEnd ? "" : "(driving)");
+            }).OrderBy(x => x)));
+            Console.WriteLine("buttons: " + string.Join(" ", new[] { gui.endTurnButton, gui.EndTurnHighlight, gui.ResetTurnButton, gui.unZoomButton }
+                .Concat(BoardController.instance.ShowSixesButtons).Where(b => b != null && b.activeInHierarchy).Select(b => b.name)));
             for (int i = 0; i < data.players.Count && gui.ScoreBlueDice != null; i++)
             {
                 var icons = gui.ScoreBlueDice[i].Select((o, f) => o.activeSelf ? "blue " + (f + 1) : null)

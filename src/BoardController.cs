@@ -86,11 +86,16 @@ public class BoardController : MonoBehaviour {
 			ShowSixCol[i] = false;
 	}
 
+	/// <summary>
+	/// On zooming to a tile: no tile stays lit and the six buttons go, so no second die can be
+	/// chosen; backing out lights them again.
+	/// </summary>
 	public void DeactivateAllTiles ()
 	{
 		foreach (Tile tile in GameController.instance.currentTiles)
 			tile.ResetTile();
 		highlightedTiles.Clear();
+		SetSixButtons(false);
 	}
 
 	/// <summary>

@@ -19,6 +19,8 @@ namespace Host
             GameObject root = Build.Obj("GUI");
             TutorialControl tutorial = Build.Fill(root.AddComponent<TutorialControl>());
             BoardParts.Hide(BoardParts.ObjectFields(tutorial));
+            foreach (GameObject panel in BoardParts.ObjectFields(tutorial).Where(g => !g.name.ToLowerInvariant().Contains("tutorial")))
+                panel.name += "Tutorial";
 
             GUIInteractionControl gui = root.AddComponent<GUIInteractionControl>();
             var sizes = new Dictionary<string, int>
