@@ -29,7 +29,8 @@ namespace Host
         /// <summary>
         /// Fills each public field of c that is still empty: an object or component becomes a child named
         /// after the field, art a blank placeholder, a list of objects gets sizes[field] children (named
-        /// field1, field2, ...). Game scripts made this way are filled too, down to depth levels.
+        /// field1, field2, ...). Game scripts made this way are filled too, down to depth levels. Fields named in
+        /// skip keep what they hold: references the scripts set themselves.
         /// </summary>
         public static T Fill<T>(T c, Dictionary<string, int> sizes = null, int depth = 2, params string[] skip) where T : Component
         {

@@ -70,6 +70,10 @@ namespace Host
                 bool atEnd = lane != null && lane.Length > 0 && Vector3.Distance(c.transform.position, lane[lane.Length - 1].position) < 0.01f;
                 return c.parentRoadControl.tile.row + "," + c.parentRoadControl.tile.column + (atEnd ? "" : "(driving)");
             }).OrderBy(x => x)));
+            // The view, and each tree as it looks: X when blackened (3D) or crossed (2D), o when green.
+            bool view3d = DCSettings.instance.ViewMode3d;
+            Console.WriteLine("view: " + (view3d ? "3D" : "2D") + ", trees: " + string.Join(" ", gui.trees.Select(t =>
+                (view3d ? t.Tree3d.renderer.materials[0].color == Color.black : t.Cross.activeSelf) ? "X" : "o")));
             Console.WriteLine("buttons: " + string.Join(" ", new[] { gui.endTurnButton, gui.EndTurnHighlight, gui.ResetTurnButton, gui.unZoomButton }
                 .Concat(BoardController.instance.ShowSixesButtons).Where(b => b != null && b.activeInHierarchy).Select(b => b.name)));
             for (int i = 0; i < data.players.Count && gui.ScoreBlueDice != null; i++)

@@ -28,6 +28,7 @@ public class GameTests
         using var host = new HostRun();
         string output = host.Start(Then(NewTwoPlayerGame, "show", "answer Skip", "show"));
         Assert.Contains("[alert] Help: This is your first game. Show help? [Show Help] [Skip]", output);
+        Assert.Contains("[analytics] event category=Matchmaking action=GameCreated label=LocalGame value=2", output);
         Assert.Contains("scene: Loading", HostRun.LastShow(output[..output.IndexOf("> answer Skip", StringComparison.Ordinal)]));
         string board = HostRun.LastShow(output);
         Assert.Contains("scene: MainBoard", board);

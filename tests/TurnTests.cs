@@ -142,8 +142,30 @@ public class TurnTests
         Assert.Equal("S:NS", Row(shows[2], 5)[2]);
         Assert.Matches(@"white 6\(taken by 00\d\) 2 4", shows[2]);
         Assert.Matches(@"score \w+: 0 \(hotel 0, shop 0, taxi 0, trees lost 1\)", shows[2]);
+        Assert.Contains("view: 3D, trees: X o o o o o o", shows[2]);
         JObject game = SavedGame(host);
         Assert.Single(game["players"]!, p => p["playerBoard"]!["treeData"]!.Count(t => (bool)t["marked"]!) == 1);
+    }
+
+    [Fact]
+    public void BackingOutOfASixGivesTheTreeBack()
+    {
+        using var host = new HostRun();
+        string show = Shows(Play(host, "3 6 2 4", "tap SixButton3", "tile 5 3", "click GUIInteractionControl.UnZoom", "show"))[0];
+        Assert.Contains("white 6 2 4", show);
+        Assert.Matches(@"score \w+: 0 \(hotel 0, shop 0, taxi 0, trees lost 0\)\n.*trees lost 0\)", show.Replace("\r", ""));
+        Assert.Contains("SixButton3", show);
+    }
+
+    [Fact]
+    public void AnUnlitTileAndAStrokeBackToItsStartingEdgeDoNothing()
+    {
+        using var host = new HostRun();
+        string[] shows = Shows(Play(host, "3 1 2 4", "tile 3 1", "show", "tile 1 1", "draw W W", "show"));
+        Assert.Contains("white 1 2 4", shows[0]);
+        Assert.Equal("H*", Row(shows[0], 1)[0]);
+        Assert.Equal("H", Row(shows[1], 1)[0]);
+        Assert.Contains("buttons: unZoomButton", shows[1]);
     }
 
     [Fact]
@@ -166,9 +188,13 @@ public class TurnTests
     public void EndingWithoutADieCostsATreeThenTheDicePassAndANewRoundStarts()
     {
         using var host = new HostRun();
-        string output = Play(host, "3 1 2 4", EndTurn, "show", "click GUIInteractionControl.HideTreeWarningAndEndTurn", "show",
+        string output = Play(host, "3 1 2 4", EndTurn, "click GUIInteractionControl.HideTreeWarning", "show",
+            EndTurn, "show", "click GUIInteractionControl.HideTreeWarningAndEndTurn", "show",
             ClosePopup, "tile 2 2", "draw N S", "wait 5", EndTurn, "show");
         string[] shows = Shows(output);
+        Assert.DoesNotContain("treeWarning", shows[0]);
+        Assert.Contains("trees lost 0)\n", shows[0].Replace("\r", ""));
+        shows = shows[1..];
         string roller = Row(shows[0], 0)[2].TrimEnd(':');
         Assert.Contains("open: treeWarning", shows[0]);
         string other = Row(shows[1], 0)[2].TrimEnd(':');
@@ -184,6 +210,9 @@ public class TurnTests
         Assert.False((bool)game["diceState"]!["rolled"]!);
         Assert.DoesNotContain(game["diceState"]!["WhiteDice"]!, d => (bool)d["taken"]!);
         Assert.Equal(0, (int)game["players"]![(int)game["playerToRoll"]!]!["playerBoard"]!["RowList"]![1]![1]!["roadType"]!);
+        // The next start rolls from the random source again.
+        string rolled = host.Start("tap StartButton", "click GameListPrefab#1.LoadGame", ClosePopup, "show");
+        Assert.Matches(@"dice: blue ([1-6]) on spot \1, white [1-6] [1-6] [1-6]\n", rolled.Replace("\r", ""));
     }
 
     [Fact]
@@ -199,8 +228,11 @@ public class TurnTests
             Assert.Contains("board of " + players[i]["playerNick"], shows[i]);
             Assert.Contains("label ShowingPlayersName: " + players[i]["playerNick"], shows[i]);
         }
-        // Only the roller drew on the hotel.
+        // Only the roller drew on the hotel; only the picker's board has the turn buttons.
         Assert.Equal(new[] { "H", "H:EW" }, shows.Select(s => Row(s, 1)[0]).OrderBy(x => x));
+        int picker = (int)SavedGame(host)["currentDicePlayer"]!;
+        Assert.Contains("buttons: endTurnButton", shows[picker]);
+        Assert.Contains("buttons: \n", shows[1 - picker].Replace("\r", ""));
     }
 
     [Fact]
@@ -210,6 +242,8 @@ public class TurnTests
         string output = Play(host, "3 1 2 4", "click CameraControl.ZoomChange", "tile 1 1", "draw W E", "wait 5", "show");
         Assert.Equal(1, (int)host.PrefsFile["Viewmode"]!);
         Assert.Equal("H:EW", Row(Shows(output)[0], 1)[0]);
+        Assert.Contains("view: 2D", Shows(output)[0]);
+        Assert.Contains("view: 2D", host.Start("tap StartButton", "click GameListPrefab#1.LoadGame", "show"));
     }
 
     [Fact]
@@ -222,5 +256,29 @@ public class TurnTests
         Assert.Contains("board of " + other, shows[0]);
         Assert.Contains("open: NoPossibleMovesPopup", shows[0]);
         Assert.DoesNotContain("NoPossibleMovesPopup", shows[1]);
+    }
+
+    [Fact]
+    public void SettingsMenuSwitchesSoundAndForfeitsBackToTheMenu()
+    {
+        using var host = new HostRun();
+        string output = Play(host, "3 1 2 4", "click GUIInteractionControl.ShowMenu", "show", "click GUIInteractionControl.EnableMusic",
+            "click GUIInteractionControl.EnableSFX", "show", "click GUIInteractionControl.HideMenu", "show",
+            "click GUIInteractionControl.ShowMenu", "click GUIInteractionControl.ShowConfirmForfeitDialog", "show",
+            "click GUIInteractionControl.CancelForfeit", "show", "click GUIInteractionControl.ConfirmForfeit", "tap StartButton", "show");
+        string[] shows = Shows(output);
+        Assert.Contains("open: settingsMenu", shows[0]);
+        Assert.Contains("buttons: \n", shows[0].Replace("\r", ""));
+        Assert.Contains("MusicButtonSlash", shows[1]);
+        Assert.Contains("SFXButtonSlash", shows[1]);
+        Assert.Equal((1, 1), ((int)host.PrefsFile["music"]!, (int)host.PrefsFile["sfx"]!));
+        Assert.DoesNotContain("settingsMenu", shows[2]);
+        Assert.Contains("buttons: endTurnButton", shows[2]);
+        Assert.Contains("open: ConfirmForfeitDialog", shows[3]);
+        Assert.Contains("open: settingsMenu", shows[4]);
+        Assert.Contains("scene: MainBoard", shows[4]);
+        Assert.Contains("scene: MainMenu", shows[5]);
+        Assert.Contains("row: Ann, Bob", shows[5]);
+        Assert.Contains("[analytics] event category=Matchmaking action=GameQuit label=Local", output);
     }
 }

@@ -54,25 +54,6 @@ namespace Host
     /// <summary>The board's own parts: camera, smog, dice, the board controller with its pools and prefabs.</summary>
     static class BoardParts
     {
-        /// <summary>
-        /// Build.Fill, but the named fields keep what they held: for references the scripts set themselves
-        /// (a tile's smog) or that the builder sets from an object made later, where a made child would be a stray object.
-        /// </summary>
-        public static T FillExcept<T>(T c, Dictionary<string, int> sizes, params string[] keep) where T : Component
-        {
-            var kept = keep.Select(n => c.GetType().GetField(n)).ToDictionary(f => f, f => f.GetValue(c));
-            Build.Fill(c, sizes);
-            foreach (var (field, old) in kept)
-            {
-                object made = field.GetValue(c);
-                if (ReferenceEquals(made, old)) continue;
-                GameObject go = made is Component m ? m.gameObject : made as GameObject;
-                if (go != null) Object.Destroy(go);
-                field.SetValue(c, old);
-            }
-            return c;
-        }
-
         /// <summary>Every public GameObject field of a script: a panel's parts.</summary>
         public static IEnumerable<GameObject> ObjectFields(Component c)
         {

@@ -35,7 +35,7 @@ namespace Host
                 sizes["ScoreWhiteDicePlayer" + p] = 6;
                 sizes["ScoreBlueDicePlayer" + p] = 6;
             }
-            BoardParts.FillExcept(gui, sizes, "mainCam");
+            Build.Fill(gui, sizes, 2, "mainCam");
             gui.ScoreTrayButton.AddComponent<UISprite>();
 
             var rowShields = new Dictionary<string, int> { ["ScoreShields"] = 4 };

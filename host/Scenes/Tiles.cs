@@ -68,7 +68,7 @@ namespace Host
             tile.layerMask = 1 << 12;
             tile.tileColliders = Edges(go.transform);
             tile.roadControl = Road(go.transform, car);
-            BoardParts.FillExcept(tile, null, "smog");
+            Build.Fill(tile, null, 2, "smog");
             switch (type)
             {
                 case Tile.TileType.hotel: Hotel(go); break;
