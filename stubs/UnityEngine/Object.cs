@@ -77,6 +77,7 @@ namespace UnityEngine
                 return !destroyed;
             }
         }
+        /// <summary>The object's Renderer, made on first use: every object the game draws has one.</summary>
         public Renderer renderer { get { return GetComponent<Renderer>() ?? AddComponent<Renderer>(); } }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
