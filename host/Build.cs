@@ -3,7 +3,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
+using PathologicalGames;
 using UnityEngine;
 
 namespace Host
@@ -22,6 +24,31 @@ namespace Host
         {
             GameObject go = Obj(name, parent, active);
             return typeof(T) == typeof(Transform) ? (T)(Component)go.transform : go.AddComponent<T>();
+        }
+
+        public static void Hide(IEnumerable<GameObject> objects)
+        {
+            foreach (GameObject go in objects) go.SetActive(false);
+        }
+
+        public static void Hide(params GameObject[] objects) { Hide((IEnumerable<GameObject>)objects); }
+
+        /// <summary>Moves objects (or components' objects) under a parent, as the scene's hierarchy has them.</summary>
+        public static void Under(GameObject parent, IEnumerable<Component> items)
+        {
+            foreach (Component c in items) c.transform.SetParent(parent.transform);
+        }
+
+        public static void Under(GameObject parent, params GameObject[] items)
+        {
+            Under(parent, items.Select(g => (Component)g.transform));
+        }
+
+        public static SpawnPool Pool(string name, string poolName, Transform parent)
+        {
+            SpawnPool pool = Build.Add<SpawnPool>(name, parent);
+            pool.poolName = poolName;
+            return pool;
         }
 
         public static T Get<T>(GameObject go) where T : Component { return go.GetComponent<T>() ?? go.AddComponent<T>(); }

@@ -2,6 +2,7 @@
 // where a fault would hide: ranking with the tree bonus, ties, quitters, the end reasons, achievement states.
 using Newtonsoft.Json.Linq;
 using static Game.Tests.GameTests;
+using static Game.Tests.HostRun;
 
 namespace Game.Tests;
 
@@ -46,8 +47,6 @@ public class EndTests
         prefs[(string)list["GameInfos"]![0]!["gameId"]!] = game.ToString(Newtonsoft.Json.Formatting.None);
         File.WriteAllText(host.Prefs, prefs.ToString());
     }
-
-    static string[] Shows(string output) => output.Split("> show")[1..];
 
     static string[] Finals(string show) => show.Replace("\r", "").Split('\n').Where(l => l.StartsWith("final: ")).ToArray();
 

@@ -53,7 +53,7 @@ public class GameTests
         string output = host.Start(Then(NewTwoPlayerGame, "answer Show Help", "show", "click HelpScene.ShowOnlineRules",
             "click HelpScene.Exit", "show", "click GUIInteractionControl.ConfirmForfeit", "click MainMenuControl.LoadHelp", "show",
             "click HelpScene.Exit", "show"));
-        string[] shows = output.Split("> show")[1..];
+        string[] shows = HostRun.Shows(output);
         Assert.Contains("scene: Help", shows[0]);
         Assert.Contains("[web] http://www.games-studio.example/s/Doodle_City_Rules_Web.pdf", shows[0]);
         Assert.Contains("scene: MainBoard", shows[1]);
@@ -69,7 +69,7 @@ public class GameTests
             "show", "click GUIInteractionControl.ConfirmForfeit", "tap StartButton",
             "click MainMenuControl.StartNewGameClicked", "tap LocalPlayButton", "tap Player1Name", "answer Cy", "tap AddPlayer2", "tap StartLocalButton",
             "click GUIInteractionControl.ConfirmForfeit", "tap StartButton", "show", "click GameListPrefab#1.LoadGame", "show", "click GUIInteractionControl.ClosePlayerPopup", "show"));
-        string[] shows = output.Split("> show")[1..];
+        string[] shows = HostRun.Shows(output);
         string list = shows[1];
         Assert.Matches(@"row: Cy, Bob \| \d\d:\d\d - \d{1,2} \w+ \d{4} \| Play\n", list.Replace("\r", ""));
         Assert.True(list.IndexOf("row: Cy", StringComparison.Ordinal) < list.IndexOf("row: Ann, Bob", StringComparison.Ordinal));
@@ -86,7 +86,7 @@ public class GameTests
         string output = host.Start(Then(NewTwoPlayerGame, "answer Skip", "click GUIInteractionControl.ConfirmForfeit", "tap StartButton",
             "click GameListPrefab#1.DeleteGameCheck", "show", "click MainMenuControl.CancelDeleteButton", "show",
             "click GameListPrefab#1.DeleteGameCheck", "click MainMenuControl.ConfirmDeleteButton", "show"));
-        string[] shows = output.Split("> show")[1..];
+        string[] shows = HostRun.Shows(output);
         Assert.Contains("ConfirmMatchDelete", shows[0]);
         Assert.DoesNotContain("ConfirmMatchDelete", shows[1]);
         Assert.Contains("row: Ann, Bob", shows[1]);

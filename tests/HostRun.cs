@@ -53,5 +53,8 @@ public sealed class HostRun : IDisposable
         return end < 0 ? output[at..] : output[at..end];
     }
 
+    /// <summary>What each "show" among the commands printed, in order.</summary>
+    public static string[] Shows(string output) => output.Split("> show")[1..];
+
     public void Dispose() { try { Directory.Delete(Folder, true); } catch (IOException) { } }
 }

@@ -1,6 +1,7 @@
 // The steps of a turn on the board, and the scoring rules where a fault would hide.
 using Newtonsoft.Json.Linq;
 using static Game.Tests.GameTests;
+using static Game.Tests.HostRun;
 
 namespace Game.Tests;
 
@@ -50,8 +51,6 @@ public class TurnTests
     /// <summary>The cells of one row of the board grid a show printed.</summary>
     static string[] Row(string show, int row) => show.Replace("\r", "").Split('\n')
         .SkipWhile(l => !l.StartsWith("board of")).Skip(row).First().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-
-    static string[] Shows(string output) => output.Split("> show")[1..];
 
     [Fact]
     public void TakingADieZoomsThenTheDrawnRoadJoinsItsNeighbourScoresAndGetsACar()

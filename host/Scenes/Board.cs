@@ -61,31 +61,6 @@ namespace Host
                 .Select(f => (GameObject)f.GetValue(c)).Where(g => g != null);
         }
 
-        public static void Hide(IEnumerable<GameObject> objects)
-        {
-            foreach (GameObject go in objects) go.SetActive(false);
-        }
-
-        public static void Hide(params GameObject[] objects) { Hide((IEnumerable<GameObject>)objects); }
-
-        /// <summary>Moves objects (or components' objects) under a parent, as the scene's hierarchy has them.</summary>
-        public static void Under(GameObject parent, IEnumerable<Component> items)
-        {
-            foreach (Component c in items) c.transform.SetParent(parent.transform);
-        }
-
-        public static void Under(GameObject parent, params GameObject[] items)
-        {
-            Under(parent, items.Select(g => (Component)g.transform));
-        }
-
-        public static SpawnPool Pool(string name, string poolName, Transform parent)
-        {
-            SpawnPool pool = Build.Add<SpawnPool>(name, parent);
-            pool.poolName = poolName;
-            return pool;
-        }
-
         /// <summary>The "Smog" pool and SmogControl on the smog container, with the smog prefab (a particle system).</summary>
         public static SmogControl Smog()
         {
@@ -138,8 +113,8 @@ namespace Host
         public static BoardController Board()
         {
             BoardController board = Build.Add<BoardController>("BoardController");
-            board.tilePool = Pool("TilePool", "Tiles", board.transform);
-            board.carPool = Pool("CarPool", "Cars", board.transform);
+            board.tilePool = Build.Pool("TilePool", "Tiles", board.transform);
+            board.carPool = Build.Pool("CarPool", "Cars", board.transform);
             Transform car = Tiles.Car();
             board.HotelTilePrefab = Tiles.Prefab(Tile.TileType.hotel, car);
             board.ShopTilePrefab = Tiles.Prefab(Tile.TileType.shop, car);

@@ -18,7 +18,7 @@ namespace Host
         {
             GameObject root = Build.Obj("GUI");
             TutorialControl tutorial = Build.Fill(root.AddComponent<TutorialControl>());
-            BoardParts.Hide(BoardParts.ObjectFields(tutorial));
+            Build.Hide(BoardParts.ObjectFields(tutorial));
             foreach (GameObject panel in BoardParts.ObjectFields(tutorial).Where(g => !g.name.ToLowerInvariant().Contains("tutorial")))
                 panel.name += "Tutorial";
 
@@ -40,12 +40,12 @@ namespace Host
 
             var rowShields = new Dictionary<string, int> { ["ScoreShields"] = 4 };
             foreach (PlayerFinalScoreUI row in gui.ScoreRows.Append(gui.SinglePlayerScoreUI)) Build.Fill(row, rowShields);
-            BoardParts.Under(gui.finalScorePopup, gui.ScoreRows);
-            BoardParts.Under(gui.finalScorePopupSinglePlayer, gui.SinglePlayerScoreUI.gameObject);
-            BoardParts.Under(gui.playerTurnPopUp, gui.playerTurnPopUpCurrentTurnLabel.gameObject, gui.PopUpCloseButton.gameObject);
-            BoardParts.Under(gui.infoPopup, gui.infoPopupLabel.gameObject);
-            BoardParts.Under(gui.LastRoundWarning, gui.LastRoundWarningReason.gameObject);
-            BoardParts.Under(gui.settingsMenu, gui.MusicButtonSlash, gui.SFXButtonSlash, gui.settingsQuitLabel);
+            Build.Under(gui.finalScorePopup, gui.ScoreRows);
+            Build.Under(gui.finalScorePopupSinglePlayer, gui.SinglePlayerScoreUI.gameObject);
+            Build.Under(gui.playerTurnPopUp, gui.playerTurnPopUpCurrentTurnLabel.gameObject, gui.PopUpCloseButton.gameObject);
+            Build.Under(gui.infoPopup, gui.infoPopupLabel.gameObject);
+            Build.Under(gui.LastRoundWarning, gui.LastRoundWarningReason.gameObject);
+            Build.Under(gui.settingsMenu, gui.MusicButtonSlash, gui.SFXButtonSlash, gui.settingsQuitLabel);
 
             var trayParts = new List<Component>(gui.PlayerLabels.Concat<Component>(gui.ScoreLabels).Concat(gui.ProfilePics));
             for (int p = 1; p <= 6; p++)
@@ -53,7 +53,7 @@ namespace Host
                     trayParts.AddRange(((List<GameObject>)typeof(GUIInteractionControl).GetField(list).GetValue(gui)).Select(g => g.transform));
             trayParts.Add(gui.playerHighlight.transform);
             trayParts.Add(gui.ScoreTrayButton.transform);
-            BoardParts.Under(gui.ScoreTray, trayParts);
+            Build.Under(gui.ScoreTray, trayParts);
             for (int i = 0; i < 6; i++) gui.PlayerLabels[i].transform.localPosition = new Vector3(0f, -40f * i, 0f);
 
             for (int i = 0; i < 6; i++)
@@ -65,7 +65,7 @@ namespace Host
             }
             for (int i = 0; i < 7; i++) gui.trees[i].transform.position = new Vector3(3f * i, 0f, 6f);
 
-            BoardParts.Hide(gui.playerTurnPopUp, gui.LastRoundWarning, gui.ConfirmForfeitDialog, gui.finalScorePopup,
+            Build.Hide(gui.playerTurnPopUp, gui.LastRoundWarning, gui.ConfirmForfeitDialog, gui.finalScorePopup,
                 gui.finalScorePopupSinglePlayer, gui.infoPopup, gui.NoPossibleMovesPopup, gui.settingsMenu, gui.treeWarning,
                 gui.treeWarningSixes, gui.ShowScoresButton, gui.ShowScoresButtonSinglePlayer, gui.EndTurnHighlight,
                 gui.unZoomButton, gui.ResetTurnButton);
@@ -88,12 +88,12 @@ namespace Host
             foreach (GameObject mark in score.hotelScores.Concat(score.shopScores))
             {
                 ScoreCrossControl cross = Build.Fill(mark.AddComponent<ScoreCrossControl>());
-                BoardParts.Hide(mark, cross.particles);
+                Build.Hide(mark, cross.particles);
             }
             foreach (GameObject tick in score.AchievementTicks) tick.AddComponent<TweenScale>();
-            BoardParts.Hide(score.shopFirstScores.Concat(score.shopFirstScoresCrosses).Concat(score.AchievementTicks)
+            Build.Hide(score.shopFirstScores.Concat(score.shopFirstScoresCrosses).Concat(score.AchievementTicks)
                 .Concat(score.Shields.Select(s => s.gameObject)).Append(score.TaxiScoreEffect));
-            BoardParts.Under(gui.finalScorePopupSinglePlayer, score.AchievementTicks.Append(score.SinglePlayerHighScore.gameObject).ToArray());
+            Build.Under(gui.finalScorePopupSinglePlayer, score.AchievementTicks.Append(score.SinglePlayerHighScore.gameObject).ToArray());
             return score;
         }
     }

@@ -2,7 +2,6 @@
 // row prefab, the friend list's pool, and the menu's timeline (30 frames a second) whose events call
 // into the menu.
 using System.Collections.Generic;
-using PathologicalGames;
 using UnityEngine;
 
 namespace Host
@@ -14,9 +13,8 @@ namespace Host
             MainMenuControl menu = Build.Add<MainMenuControl>("MainMenu");
             Build.Fill(menu, null, 0, "MatchToDelete");
             Build.Get<UIButton>(menu.MatchesLabel.gameObject);
-            foreach (GameObject hidden in new[] { menu.newsPanel, menu.ConfirmMatchDelete, menu.NewVersion, menu.FriendList, menu.backButton })
-                hidden.SetActive(false);
-            menu.news.transform.SetParent(menu.newsPanel.transform);
+            Build.Hide(menu.newsPanel, menu.ConfirmMatchDelete, menu.NewVersion, menu.FriendList, menu.backButton);
+            Build.Under(menu.newsPanel, menu.news.gameObject);
             foreach (TextMesh add in new[] { menu.AddPlayer2, menu.AddPlayer3, menu.AddPlayer4, menu.AddPlayer5, menu.AddPlayer6 })
             {
                 add.text = "+";
@@ -25,11 +23,11 @@ namespace Host
 
             GameListPrefab row = Build.Add<GameListPrefab>("GameListPrefab", null, false);
             Build.Fill(row, new Dictionary<string, int> { { "players", 6 }, { "playerNames", 6 }, { "ProfilePics", 6 } });
-            foreach (Transform button in new[] { row.PlayButton.transform, row.DeleteButton.transform }) button.SetParent(row.transform);
+            Build.Under(row.gameObject, row.PlayButton.gameObject, row.DeleteButton);
             menu.gamePrefab = row.transform;
             menu.friendInvitePrefab = Build.Obj("FriendInvitePrefab", null, false).transform;
-            Build.Add<SpawnPool>("GameListPool", menu.runningGamesList.transform).poolName = "GameListPrefab";
-            Build.Add<SpawnPool>("FriendListPool", menu.FriendList.transform).poolName = "FriendListPool";
+            Build.Pool("GameListPool", "GameListPrefab", menu.runningGamesList.transform);
+            Build.Pool("FriendListPool", "FriendListPool", menu.FriendList.transform);
 
             AnimatorTimeline.AddTake("intro", 30, 110, (40, () => MainMenuControl.instance.StopOnLogo()), (100, () => MainMenuControl.instance.StopOnMainMenu()));
             AnimatorTimeline.AddTake("MultiplayerOptions", 30, 70, (60, () => MainMenuControl.instance.StopOnMultiPlayerMenu()));

@@ -175,7 +175,7 @@ namespace Host
                 house.houseNumber = i;
                 house.tile = tile;
                 Build.Fill(house);
-                BoardParts.Hide(house.house, house.cross, house.impact.gameObject, house.smoke.gameObject);
+                Build.Hide(house.house, house.cross, house.impact.gameObject, house.smoke.gameObject);
                 list.Add(house.gameObject);
             }
             type.GetField("houses").SetValue(park, list);

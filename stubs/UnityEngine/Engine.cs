@@ -195,11 +195,7 @@ namespace UnityEngine
             if (obj == null) return;
             if (obj is Component c && !(obj is Transform))
             {
-                if (c is MonoBehaviour mb && mb.awoken)
-                {
-                    if (mb.enabledValue && c.gameObject.activeInHierarchy) Call(mb, "OnDisable");
-                    Call(mb, "OnDestroy");
-                }
+                if (c is MonoBehaviour mb) Unload(mb);
                 StopCoroutines(c as MonoBehaviour);
                 c.destroyed = true;
                 return;
@@ -207,12 +203,7 @@ namespace UnityEngine
             GameObject root = obj is GameObject g ? g : ((Component)obj).gameObject;
             List<GameObject> tree = Subtree(root).ToList();
             foreach (GameObject go in tree)
-                foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
-                    if (mb.awoken)
-                    {
-                        if (mb.enabledValue && go.activeInHierarchy) Call(mb, "OnDisable");
-                        Call(mb, "OnDestroy");
-                    }
+                foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList()) Unload(mb);
             root.transform.parent?.children.Remove(root.transform);
             foreach (GameObject go in tree)
             {
@@ -227,6 +218,14 @@ namespace UnityEngine
             allComponents.RemoveAll(x => x.destroyed);
             behaviours.RemoveAll(x => x.destroyed);
             cameras.RemoveAll(x => x.destroyed);
+        }
+
+        /// <summary>What a woken script is told when it goes: OnDisable if it was running, then OnDestroy.</summary>
+        static void Unload(MonoBehaviour mb)
+        {
+            if (!mb.awoken) return;
+            if (mb.enabledValue && mb.gameObject.activeInHierarchy) Call(mb, "OnDisable");
+            Call(mb, "OnDestroy");
         }
 
         // ---- coroutines ----
