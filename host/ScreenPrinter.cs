@@ -10,7 +10,7 @@ namespace Host
 {
     public static class Screen
     {
-        static readonly string[] PanelWords = { "popup", "panel", "menu", "warning", "dialog", "tutorial", "slash", "pad", "confirm", "showscores" };
+        static readonly string[] PanelWords = { "popup", "panel", "menu", "warning", "dialog", "tutorial", "slash", "pad", "confirm", "showscores", "newversion" };
 
         public static void Show()
         {

@@ -342,6 +342,7 @@ public class MainMenuControl : MonoBehaviour
 
     public void OpenAppStore()
     {
+        EtceteraAndroid.showWebView(GameController.instance.downloadlink);
         this.CloseNewVersion();
     }
 
@@ -886,6 +887,11 @@ public class MainMenuControl : MonoBehaviour
     public void StopOnMainMenu()
     {
         this.CheckToShowNews(false);
+        if (!this.NewVersionShown && GameController.instance.loadedversionnumber != null && GameController.instance.loadedversionnumber != string.Empty && uint.Parse(GameController.instance.loadedversionnumber) > GameController.instance.DCVersionNumberUint)
+        {
+            this.NewVersion.SetActive(true);
+            this.NewVersionShown = true;
+        }
         this.MultiPlayerButton.SetActive(false);
         this.backButton.SetActive(false);
         MatchMaker.instance.LoadMatches();

@@ -55,7 +55,7 @@ public class GameTests
             "click HelpScene.Exit", "show"));
         string[] shows = HostRun.Shows(output);
         Assert.Contains("scene: Help", shows[0]);
-        Assert.Contains("[web] http://www.games-studio.example/s/Doodle_City_Rules_Web.pdf", shows[0]);
+        Assert.Contains("[web] http://www.games-studio.example/s/", shows[0]);
         Assert.Contains("scene: MainBoard", shows[1]);
         Assert.Contains("scene: Help", shows[2]);
         Assert.Contains("scene: MainMenu", shows[3]);

@@ -111,5 +111,15 @@ public class MenuTests
         Assert.Contains("[web] https://twitter.com/ExampleStudio", output);
         Assert.Contains("[web] http://www.studio.example", output);
         Assert.Contains("[host] nothing named MultiPlayerButton is on screen", output);
+
+        string version = Path.Combine(host.Folder, "version.txt");
+        host.Settings["VERSION_URL"] = "file://" + version;
+        File.WriteAllText(version, "5|http://127.0.0.1/app");
+        string newer = host.Start(ToLocalMenu, "show", "click MainMenuControl.OpenAppStore", "show");
+        Assert.Contains("NewVersion", HostRun.Shows(newer)[0]);
+        Assert.Contains("[web] http://127.0.0.1/app", newer);
+        Assert.DoesNotContain("NewVersion", HostRun.LastShow(newer));
+        File.WriteAllText(version, "1|http://127.0.0.1/app");
+        Assert.DoesNotContain("NewVersion", host.Start(ToLocalMenu, "show"));
     }
 }
