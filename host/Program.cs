@@ -52,6 +52,7 @@ namespace Host
                 case "draw": Input.Draw(words[1], words[2]); break;
                 case "click": Click(words[1], words.Length > 2 ? rest.Substring(words[1].Length).Trim() : null); break;
                 case "answer": EtceteraAndroidManager.Answer(rest); break;
+                case "cancel": EtceteraAndroidManager.Cancel(); break;
                 case "dice": Dice(words.Skip(1).ToArray()); break;
                 case "wait": Run(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
                 case "show": Screen.Show(); break;

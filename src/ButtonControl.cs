@@ -30,7 +30,7 @@ public class ButtonControl : MonoBehaviour {
         DisableTouch();
     }
 
-    void OnEnabled()
+    void OnEnable()
     {
         EnableTouch();
     }

@@ -20,6 +20,7 @@ public class CameraControl : MonoBehaviour
     public Vector3 startPosition2d;
     private bool cameraUnZoom;
     public Light light;
+    LightShadows shadows3d;
 
     public float Angle3d = 75;
     public float Offset3d = -8.5f;
@@ -34,6 +35,8 @@ public class CameraControl : MonoBehaviour
     {
         GUIInteractionControl.instance.zoomed = false;
         startPosition = transform.position;
+        // The scene's shadow setting, given back to the light on each return to the 3D view.
+        shadows3d = light.shadows;
         // The flat view sits 0.8 further along z than the position captured at start, and every
         // return to the flat view goes back to this point.
         startPosition2d = transform.position + new Vector3(0,0,.8f);
@@ -122,6 +125,7 @@ public class CameraControl : MonoBehaviour
     public void SetviewMode(bool anim){
        if (DCSettings.instance.ViewMode3d)
         {
+            light.shadows = shadows3d;
 			if(anim){
             	blender.BlendToMatrix(perspective, 1f, false);
                 // The animated path tilts to a fixed 75 degrees, while the instant path uses
@@ -149,8 +153,7 @@ public class CameraControl : MonoBehaviour
         else
         {
             
-            // Shadows are switched off when entering 2D, and this method never switches them back
-            // on for 3D.
+            // Shadows are switched off when entering 2D; the 3D branch gives them back.
             light.shadows = LightShadows.None;
             if(anim){
             	blender.BlendToMatrix(ortho, 1f, false);

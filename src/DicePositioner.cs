@@ -28,7 +28,7 @@ public class DicePositioner : MonoBehaviour {
         {
             gameObject.renderer.material.color = new Color(0.91f, 0.91f, 0.91f, 0.5f);
             // When arrowCheck is false the arrow stays as it is when the spot empties.
-            if (arrowCheck)
+            if (arrowCheck && arrow)
             {
                 arrow.Deactivate();
             }

@@ -859,9 +859,9 @@ public class GUIInteractionControl : MonoBehaviour
     public void CameraInRoadScorePoisitionMain()
     {
         DebugSettings.DebugLog("ScoreRoadEnd");
-        // The straight effect is chosen when the picked tile's road is EW or its roadEnd's road is
-        // NS; any other case uses the curve effect.
-        if (TileInteractionControl.instance.pickObject.GetComponent<Tile>().roadControl.tile.currentTileData.roadType == RoadTypeEnum.RoadType.EW || TileInteractionControl.instance.pickObject.GetComponent<Tile>().roadControl.roadEnd.tile.currentTileData.roadType == RoadTypeEnum.RoadType.NS)
+        // The straight effect is chosen when the roadEnd's road, where the effect is placed, is EW
+        // or NS; any other case uses the curve effect.
+        if (TileInteractionControl.instance.pickObject.GetComponent<Tile>().roadControl.roadEnd.tile.currentTileData.roadType == RoadTypeEnum.RoadType.EW || TileInteractionControl.instance.pickObject.GetComponent<Tile>().roadControl.roadEnd.tile.currentTileData.roadType == RoadTypeEnum.RoadType.NS)
         {
             TileInteractionControl.instance.pickObject.GetComponent<Tile>().roadControl.ScoreStraight.gameObject.transform.position = TileInteractionControl.instance.pickObject.GetComponent<Tile>().roadControl.roadEnd.Road.transform.position;
             TileInteractionControl.instance.pickObject.GetComponent<Tile>().roadControl.ScoreStraight.gameObject.transform.rotation = TileInteractionControl.instance.pickObject.GetComponent<Tile>().roadControl.roadEnd.Road.transform.rotation;

@@ -139,12 +139,14 @@ public class GameController : MonoBehaviour {
 
 		StartCoroutine(LoadNews());
 
+		// A refusal stored by the consent dialog (2) is kept; otherwise analytics is on.
+		bool refused = PlayerPrefs.GetInt("Analytics") == 2;
 		if(Analytics.Instance)
 		{
-			Analytics.gua.analyticsDisabled = false;
+			Analytics.gua.analyticsDisabled = refused;
 		}
 
-		PlayerPrefs.SetInt("Analytics", 1);
+		PlayerPrefs.SetInt("Analytics", refused ? 2 : 1);
 	}
 
 	public void MusicEnable(bool on)

@@ -54,15 +54,15 @@ public class HotelTilePrefab : MonoBehaviour {
     }
     
     /// <summary>
-    /// With anim the hotel starts 30 units above its spot and DropHotel brings it down by the same
-    /// 30.
+    /// With anim in the 3D view the hotel starts 30 units above its spot and DropHotel brings it
+    /// down by the same 30; elsewhere it is placed on its spot, since only the 3D view drops it.
     /// </summary>
     public void SetHotelPosition(RoadTypeEnum.RoadType roadType, bool anim) {
         HotelPrefab.SetActive(true);
         HotelPrefab.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
         
         float addY;
-        if (!anim)
+        if (!anim || !DCSettings.instance.ViewMode3d)
             addY = 0f;
         else
             addY = 30f;
@@ -130,8 +130,8 @@ public class HotelTilePrefab : MonoBehaviour {
                                                               HotelPositions[5].position.y + 0.1f,
                                                               HotelPositions[5].position.z + 0.2f);
         }
-        // The resting position without the drop height: a spot at y 0 with anim gives a start at
-        // 30 and OriginalPos at 0.
+        // The resting position without the drop height: a spot at y 0 with anim in 3D gives a
+        // start at 30 and OriginalPos at 0.
         OriginalPos = new Vector3(HotelPrefab.transform.position.x, HotelPrefab.transform.position.y - addY, HotelPrefab.transform.position.z);
         
         // Only the 3D view animates the drop; the tile the player selected drops at once, the

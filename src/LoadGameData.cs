@@ -124,11 +124,6 @@ public class LoadGameData : MonoBehaviour
 		DebugSettings.DebugLog("Loading Game State");
 		// The old tiles go first so the pool does not hold two boards at once.
 		BoardController.instance.RemoveBoard();
-        // Copies the saved roll flag so a resumed turn knows whether dice were already thrown.
-        if (GameController.instance.gameData.playerRolled)
-            GameController.instance.diceRolledThisTurn = true;
-        else
-            GameController.instance.diceRolledThisTurn = false;
 
 		if (GameController.instance.gameData.gameType == GameTypeEnum.GameType.PassAndPlay)
         {
@@ -150,6 +145,12 @@ public class LoadGameData : MonoBehaviour
 			}
 			MatchMaker.instance.invitePlayers = false;
 		}
+        // Copies the roll flag of the data just loaded, so a resumed turn knows whether dice were
+        // already thrown.
+        if (GameController.instance.gameData.playerRolled)
+            GameController.instance.diceRolledThisTurn = true;
+        else
+            GameController.instance.diceRolledThisTurn = false;
         
 		// Only the current dice player's board is built; other boards are built on demand by
 		// loadPlayer. The dice follow the loaded data first, since the board lights their rows.

@@ -483,6 +483,16 @@ public class MainMenuControl : MonoBehaviour
         }
     }
 
+    private void RemoveNameInputs()
+    {
+        EtceteraAndroidManager.promptFinishedWithTextEvent -= new Action<string>(this.PlayerName1Input);
+        EtceteraAndroidManager.promptFinishedWithTextEvent -= new Action<string>(this.PlayerName2Input);
+        EtceteraAndroidManager.promptFinishedWithTextEvent -= new Action<string>(this.PlayerName3Input);
+        EtceteraAndroidManager.promptFinishedWithTextEvent -= new Action<string>(this.PlayerName4Input);
+        EtceteraAndroidManager.promptFinishedWithTextEvent -= new Action<string>(this.PlayerName5Input);
+        EtceteraAndroidManager.promptFinishedWithTextEvent -= new Action<string>(this.PlayerName6Input);
+    }
+
     /// <summary>
     /// Each handler removes itself after one answer. That way a prompt result only ever goes to the
     /// slot whose name was tapped.
@@ -698,10 +708,10 @@ public class MainMenuControl : MonoBehaviour
                             MasterAudio.PlaySound("menu", 1f, null, 0f, null, false, false);
                         }
                         DebugSettings.DebugLog("Name Input");
+                        RemoveNameInputs();
                         EtceteraAndroidManager.promptFinishedWithTextEvent += new Action<string>(this.PlayerName1Input);
-                        // The handler is subscribed before the prompt opens. If the prompt is
-                        // cancelled without a text event, the handler stays subscribed and will
-                        // also take the next name entered.
+                        // The handler is subscribed before the prompt opens. A handler left by a
+                        // cancelled prompt is removed first, so only this slot takes the name.
                         EtceteraAndroid.showAlertPrompt("Name:", "Enter Player Name:", "player", this.Player1Name.text, "Ok", "Cancel");
                     }
                     if (gesture.pickObject.name == this.Player2Name.name)
@@ -711,6 +721,7 @@ public class MainMenuControl : MonoBehaviour
                             MasterAudio.PlaySound("menu", 1f, null, 0f, null, false, false);
                         }
                         DebugSettings.DebugLog("Name Input");
+                        RemoveNameInputs();
                         EtceteraAndroidManager.promptFinishedWithTextEvent += new Action<string>(this.PlayerName2Input);
                         EtceteraAndroid.showAlertPrompt("Name:", "Enter Player Name:", "player", this.Player2Name.text, "Ok", "Cancel");
                     }
@@ -721,6 +732,7 @@ public class MainMenuControl : MonoBehaviour
                             MasterAudio.PlaySound("menu", 1f, null, 0f, null, false, false);
                         }
                         DebugSettings.DebugLog("Name Input");
+                        RemoveNameInputs();
                         EtceteraAndroidManager.promptFinishedWithTextEvent += new Action<string>(this.PlayerName3Input);
                         EtceteraAndroid.showAlertPrompt("Name:", "Enter Player Name:", "player", this.Player3Name.text, "Ok", "Cancel");
                     }
@@ -731,6 +743,7 @@ public class MainMenuControl : MonoBehaviour
                             MasterAudio.PlaySound("menu", 1f, null, 0f, null, false, false);
                         }
                         DebugSettings.DebugLog("Name Input");
+                        RemoveNameInputs();
                         EtceteraAndroidManager.promptFinishedWithTextEvent += new Action<string>(this.PlayerName4Input);
                         EtceteraAndroid.showAlertPrompt("Name:", "Enter Player Name:", "player", this.Player4Name.text, "Ok", "Cancel");
                     }
@@ -741,6 +754,7 @@ public class MainMenuControl : MonoBehaviour
                             MasterAudio.PlaySound("menu", 1f, null, 0f, null, false, false);
                         }
                         DebugSettings.DebugLog("Name Input");
+                        RemoveNameInputs();
                         EtceteraAndroidManager.promptFinishedWithTextEvent += new Action<string>(this.PlayerName5Input);
                         EtceteraAndroid.showAlertPrompt("Name:", "Enter Player Name:", "player", this.Player5Name.text, "Ok", "Cancel");
                     }
@@ -751,6 +765,7 @@ public class MainMenuControl : MonoBehaviour
                             MasterAudio.PlaySound("menu", 1f, null, 0f, null, false, false);
                         }
                         DebugSettings.DebugLog("Name Input");
+                        RemoveNameInputs();
                         EtceteraAndroidManager.promptFinishedWithTextEvent += new Action<string>(this.PlayerName6Input);
                         EtceteraAndroid.showAlertPrompt("Name:", "Enter Player Name:", "player", this.Player6Name.text, "Ok", "Cancel");
                     }

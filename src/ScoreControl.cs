@@ -197,6 +197,7 @@ public class ScoreControl : MonoBehaviour
 			}
 
 			//achievements
+			singlePlayerAchievements.Clear();
 			singlePlayerAchievements.Add(PlayerPrefs.GetInt("singlePlayerAchievement1"));
 			singlePlayerAchievements.Add(PlayerPrefs.GetInt("singlePlayerAchievement2"));
 			singlePlayerAchievements.Add(PlayerPrefs.GetInt("singlePlayerAchievement3"));
@@ -302,7 +303,7 @@ public class ScoreControl : MonoBehaviour
 				PlayerPrefs.SetInt("singlePlayerAchievement4", 1);
 			}
 			// Achievement 5 is written only by CheckForShopScores during play, never set in this
-			// list here, so its index 4 reflects the value read at Start.
+			// list here, so its index 4 reflects the value read back above.
 			if(singlePlayerAchievements[4] == 1)
 			{
 				ScoreUIControl.instance.AchievementTicks[4].SetActive(true);

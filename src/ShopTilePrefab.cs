@@ -42,8 +42,8 @@ public class ShopTilePrefab : MonoBehaviour {
 	}
 		
 	/// <summary>
-	/// ShopPositions must hold six points in the order NE, SE, NW, NS, EW, SW. With anim true the
-	/// shop starts 30 units up, for DropShop to bring down.
+	/// ShopPositions must hold six points in the order NE, SE, NW, NS, EW, SW. With anim true in
+	/// the 3D view the shop starts 30 units up, for DropShop to bring down.
 	/// </summary>
 	public void SetShopPosition (RoadTypeEnum.RoadType roadType, bool anim){
 		ShopPrefab.SetActive(true);
@@ -52,7 +52,7 @@ public class ShopTilePrefab : MonoBehaviour {
 		float offset;
 	
 		//ANIMATE IN?
-		if (anim){
+		if (anim && DCSettings.instance.ViewMode3d){
 			offset = 30;
 		}else{
 			offset = 0;
@@ -99,7 +99,7 @@ public class ShopTilePrefab : MonoBehaviour {
 			// at y 2 drawn at y 32 stores y 2.
 			OriginalPos = new Vector3 (ShopPrefab.transform.position.x,ShopPrefab.transform.position.y - offset,ShopPrefab.transform.position.z);
 			
-			// The drop runs only in 3D view; in 2D the shop stays at the raised offset. Tiles
+			// The drop runs only in 3D view; in 2D the shop is placed without the offset. Tiles
 			// other than the selected one wait a random 0 to 1.5 s so several shops don't land
 			// together.
 			if (anim && DCSettings.instance.ViewMode3d){

@@ -126,8 +126,8 @@ public class SplineControl : MonoBehaviour
 		if (touchCount == 0 && valid) {
 			Vector3 localDrag = GetWorldPoint (gesture);
 			// Points within 0.001 of the last one are skipped, as are points 25 or more units from
-			// the validated start, which bounds the stroke.
-			if (Vector3.Distance (lastPosition, localDrag) > 0.001f && Vector3.Distance (StartPosition, localDrag) < 25f) {
+			// the validated start, which bounds the stroke, and points past the array's end.
+			if (Vector3.Distance (lastPosition, localDrag) > 0.001f && Vector3.Distance (StartPosition, localDrag) < 25f && lineIndex < maxPoints - 1) {
 				DrawLine (localDrag);
                 pencil.transform.position = localDrag;
 			}
@@ -153,8 +153,7 @@ public class SplineControl : MonoBehaviour
     }
 
 	/// <summary>
-	/// linePoints holds 1000 entries, so a stroke of more than 999 accepted points overruns the
-	/// array.
+	/// linePoints holds 1000 entries, so the drag handler stops at 999 accepted points.
 	/// </summary>
 	private void DrawLine(Vector3 intersection)
 	{

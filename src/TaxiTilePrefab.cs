@@ -111,15 +111,18 @@ public class TaxiTilePrefab : MonoBehaviour {
     }
 
     /// <summary>
-    /// Shrinks each taxi flat on Z over 0.3 s and hides it when done. It cancels any tween still
-    /// running on the stand so a drop cannot finish after removal.
+    /// Shrinks each taxi flat on Z over 0.3 s and hides it when done. It stops the pending drops and
+    /// cancels any tween still running on the taxis and the stand so a drop cannot finish after
+    /// removal.
     /// </summary>
     public void RemoveTaxis()
     {
         activeChange = true;
         GetComponent<Tile>().ChangeTileMaterial("Normal", true);
+        StopAllCoroutines();
         foreach (GameObject taxi in TaxiPrefabs)
         {
+            LeanTween.cancel(taxi);
             LeanTween.scaleZ(taxi, 0.05f, 0.3f).setOnComplete(taxiActive).setOnCompleteParam(taxi);
         }
 
@@ -148,8 +151,8 @@ public class TaxiTilePrefab : MonoBehaviour {
     }
 
     /// <summary>
-    /// Places each taxi and the stand at the slots for roadType. With anim set they start 30 units
-    /// above the slot and the drop coroutines bring them down that same 30.
+    /// Places each taxi and the stand at the slots for roadType. With anim set in the 3D view they
+    /// start 30 units above the slot and the drop coroutines bring them down that same 30.
     /// </summary>
     public void SetTaxiPositions(RoadTypeEnum.RoadType roadType, bool anim)
     {
@@ -166,7 +169,7 @@ public class TaxiTilePrefab : MonoBehaviour {
             // left mid-bounce is reset here.
             taxiPrefab.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
 
-            if (!anim)
+            if (!anim || !DCSettings.instance.ViewMode3d)
                 off = 0;
             else
                 off = 30;
@@ -222,8 +225,7 @@ public class TaxiTilePrefab : MonoBehaviour {
                 smokes[i].gameObject.transform.position = new Vector3(TaxiPositions[5][i].position.x, TaxiPositions[5][i].position.y - 0.1f, TaxiPositions[5][i].position.z);
             }
 
-            // Taxi drops only run in 3D view. In 2D view with anim set, taxis stay 30 units up,
-            // since nothing here moves them down.
+            // Taxi drops only run in 3D view; in 2D view the taxis are placed without the offset.
             if (anim)
                 if (DCSettings.instance.ViewMode3d)
                     StartCoroutine(Pause.instance.DropTaxiRandomizer(this, Random.Range(0.0f, 1.0f), taxiPrefab, i));
@@ -236,7 +238,7 @@ public class TaxiTilePrefab : MonoBehaviour {
         // 1.5 is the resting scale that bounceBack4TaxiStand ends on.
         TaxiStandPrefab.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
 
-        if (!anim)
+        if (!anim || !DCSettings.instance.ViewMode3d)
             off = 0;
         else
             off = 30;
@@ -279,7 +281,7 @@ public class TaxiTilePrefab : MonoBehaviour {
         }
 
         // Takes off the drop offset so OriginalPos is the ground slot. For example, a slot at y 2
-        // with anim set puts the stand at y 32, and this stores y 2.
+        // with anim set in 3D puts the stand at y 32, and this stores y 2.
         OriginalPos = new Vector3(TaxiStandPrefab.transform.position.x, TaxiStandPrefab.transform.position.y - off, TaxiStandPrefab.transform.position.z);
 
         if (anim)

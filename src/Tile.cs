@@ -187,7 +187,7 @@ public class Tile : MonoBehaviour
 				Camera.main.gameObject.GetComponent<CameraControl>().cameraIdle(1.49f);
 				StartCoroutine(Pause.instance.ReturnCameraAfterSeconds(1.5f, false));
 			}
-			if (!DCSettings.instance.ViewMode3d)
+			else
 				Camera.main.gameObject.GetComponent<CameraControl>().cameraIdle(1.49f);
 			break;
 		

@@ -346,7 +346,7 @@ public class TurnControl : MonoBehaviour {
                 if (treeEnd) {
                     GameController.instance.gameData.LastRoundWarningReasonString +=
                         " by scoring the highest hotel";
-                    GUIInteractionControl.instance.LastRoundWarningReason.text += "by scoring the highest hotel";
+                    GUIInteractionControl.instance.LastRoundWarningReason.text += " by scoring the highest hotel";
                 }
                 else {
                     GameController.instance.gameData.LastRoundWarningReasonString += "scored the highest hotel";
@@ -360,7 +360,7 @@ public class TurnControl : MonoBehaviour {
                 if (treeEnd) {
                     GameController.instance.gameData.LastRoundWarningReasonString +=
                         " by scoring the highest shop";
-                    GUIInteractionControl.instance.LastRoundWarningReason.text += "by scoring the highest shop";
+                    GUIInteractionControl.instance.LastRoundWarningReason.text += " by scoring the highest shop";
                 }
                 else {
                     GameController.instance.gameData.LastRoundWarningReasonString += "scored the highest shop";

@@ -261,9 +261,7 @@ public class TutorialControl : MonoBehaviour {
 				GUIInteractionControl.instance.TurnControlsVisible (false, true);
 				TileInteractionControl.instance.DisableTouch ();
 			} else {
-				// This uses the stored taxiScore, not the score argument. On non-qualifying games
-				// it is whatever value an earlier call left, false at start.
-				GameController.instance.selectedTile.RoadDrawn (taxiScore);
+				GameController.instance.selectedTile.RoadDrawn (score);
 			}
 		} 
 	}
@@ -271,8 +269,7 @@ public class TutorialControl : MonoBehaviour {
 	public void HideTaxiTutorial()
 	{
 		TutorialContainer.SetActive (false);
-		// The taxi popup is opened on tutorialBasesmall, but this clears tutorialBase instead.
-		tutorialBase.SetActive (false);	
+		tutorialBasesmall.SetActive (false);	
 		taxiTutorial.SetActive (false);
 		PlayerPrefs.SetInt ("taxiTutorial", 1);
 		GameController.instance.selectedTile.RoadDrawn (taxiScore);
@@ -324,12 +321,12 @@ public class TutorialControl : MonoBehaviour {
 		GUIInteractionControl.instance.TurnControlsVisible (true, true);
 		TileInteractionControl.instance.EnableTouch ();
 		// ShowWhite is set when the white-six popup was asked for while this one was open. Showing
-		// it now replays that deferred request. ShowFirstTurnTutorial then does nothing while
-		// white six is up.
+		// it now replays that deferred request. ShowFirstTurnTutorial then shows the first-turn
+		// popup held back by this one, or does nothing while white six is up.
 		if (ShowWhite) {
 			ShowWhiteSixTutorial ();
-			ShowFirstTurnTutorial ();
 		}
+		ShowFirstTurnTutorial ();
 	}
 
 	public void ShowWhiteSixTutorial()

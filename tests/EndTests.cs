@@ -147,6 +147,17 @@ public class EndTests
         Assert.Equal(0, (int)prefs["singlPlayerHighestScore"]! + (int)prefs["singlePlayerAchievement2"]!);
         Assert.All(new[] { "firstTurnTutorial", "firstZoomTutorial", "hotelTutorialNoScore", "endTurn", "blueSix", "whiteSix", "loseTreeTutorial" },
             key => Assert.Equal(0, (int)prefs[key]!));
+
+        // The taxi popup, once the end-turn one was seen, leaves no popup base behind when it closes.
+        using var taxi = new HostRun();
+        SetUp(taxi, 1);
+        prefs = taxi.PrefsFile;
+        foreach (string key in new[] { "firstTurnTutorial", "firstZoomTutorial", "endTurn" }) prefs[key] = 1;
+        File.WriteAllText(taxi.Prefs, prefs.ToString());
+        string[] taxiShows = Shows(taxi.Start(Seq(Continue, "dice 1 2 2 2", "click GUIInteractionControl.ClosePlayerPopup", "tile 2 2", "draw W E", "show",
+            "click TutorialControl.HideTaxiTutorial", "show")));
+        Assert.Contains("taxiTutorial", Open(taxiShows[0]));
+        Assert.DoesNotContain("tutorialBasesmall", Open(taxiShows[1]));
     }
 
     static string[] Open(string show) => show.Replace("\r", "").Split('\n').First(l => l.StartsWith("open: "))[6..].Split(", ");
@@ -200,11 +211,18 @@ public class EndTests
     }
 
     [Fact]
-    public void TheLogViewerDrawsOnEveryGuiPass()
+    public void TheLogViewerDrawsOnEveryGuiPassAndARefusedConsentSendsNoHits()
     {
         using var host = new HostRun();
         int[] draws = Shows(host.Start("show", "wait 1", "show"))
             .Select(s => int.Parse(s.Split("log viewer: ")[1].Split(' ')[0])).ToArray();
         Assert.Equal(60, draws[1] - draws[0]);
+
+        // The consent dialog's refusal is stored as 2 and holds at the next start.
+        JObject prefs = host.PrefsFile;
+        prefs["Analytics"] = 2;
+        File.WriteAllText(host.Prefs, prefs.ToString());
+        Assert.DoesNotContain("[analytics]", host.Start("tap StartButton"));
+        Assert.Equal(2, (int)host.PrefsFile["Analytics"]!);
     }
 }

@@ -75,10 +75,13 @@ public class MenuTests
     public void PlayerNameIsAskedShownAndKept()
     {
         using var host = new HostRun();
+        // A cancelled prompt leaves its slot as it was: the next name goes to the slot tapped next only.
         string output = host.Start(ToLocalMenu, "click MainMenuControl.StartNewGameClicked", "tap LocalPlayButton",
-            "tap Player1Name", "answer Alice", "show");
+            "tap AddPlayer2", "tap Player2Name", "cancel", "tap Player1Name", "answer Alice", "show");
         Assert.Contains("[prompt] Name: Enter Player Name: (Player 1) [Ok] [Cancel]", output);
         Assert.Contains("label Player1Name: Alice", HostRun.LastShow(output));
+        Assert.Contains("label Player2Name: Player 2", HostRun.LastShow(output));
+        Assert.Null(host.PrefsFile["Player2Name"]);
         Assert.Contains("label Player1Name: Alice", host.Start("show"));
     }
 

@@ -1,6 +1,6 @@
 // Stand-in for the Etcetera Android plug-in (phone dialogs, web view, review prompt): prints what the phone
 // would show ("[alert] ...", "[prompt] ...", "[web] ADDRESS", "[review] ..."); the host answers the open
-// dialog through EtceteraAndroidManager's events.
+// dialog through EtceteraAndroidManager's events, or cancels it.
 using System;
 
 public static class EtceteraAndroid
@@ -52,4 +52,7 @@ public static class EtceteraAndroidManager
         if (dialog == "prompt") promptFinishedWithTextEvent?.Invoke(text);
         else alertButtonClickedEvent?.Invoke(text);
     }
+
+    /// <summary>The open prompt's Cancel button: the dialog closes and no text reaches the game.</summary>
+    public static void Cancel() { EtceteraAndroid.OpenDialog = null; }
 }
