@@ -124,7 +124,7 @@ public class GameListPrefab : MonoBehaviour{
 		CompleteLabel.SetActive (false);
 		playerQuit = false;
 		// This local is never set true, so the Play button is not hidden below.
-		bool enabled = false;
+		bool hidePlayButton = false;
 		Debug.Log ("Setting players " + onlineCheck);
 		foreach(UISprite sprite in players)
 		{
@@ -173,7 +173,7 @@ public class GameListPrefab : MonoBehaviour{
 			}
 		}
 
-		if (enabled) {
+		if (hidePlayButton) {
 			PlayButton.gameObject.SetActive(false);		
 		}
 	}

@@ -99,8 +99,8 @@ public class GenerateGameData : MonoBehaviour {
 		// Appends without checking for an existing gameId. Each call adds a new entry, and the
 		// whole list is written back under the same key.
 		GameController.instance.currentLocalGames.GameInfos.Add(GameController.instance.gameInfo);
-		string stringData = JsonConvert.SerializeObject(GameController.instance.currentLocalGames);
-		PlayerPrefs.SetString("PassAndPlayGameList", stringData);
+		string serializedData = JsonConvert.SerializeObject(GameController.instance.currentLocalGames);
+		PlayerPrefs.SetString("PassAndPlayGameList", serializedData);
 	}
 
 	public static string GetUniqueIdentifier()

@@ -247,9 +247,9 @@ public class LoadGameData : MonoBehaviour
 		
 		// Cars are reset and despawned before the roads are re-checked, and each tile's car list
 		// is emptied.
-		foreach(Transform Tile in BoardController.instance.carPool)
+		foreach(Transform car in BoardController.instance.carPool)
 		{
-			Tile.GetComponent<CarControl>().Reset();
+			car.GetComponent<CarControl>().Reset();
 		}
 		BoardController.instance.carPool.DespawnAll();
 		
@@ -287,11 +287,11 @@ public class LoadGameData : MonoBehaviour
 		tile.row = rowPos;
 	}
 	
-	private void setTilePosition(Transform tilePrefab, int x, int z, BoardSquare tile)
+	private void setTilePosition(Transform tilePrefab, int x, int z, BoardSquare boardSquare)
 	{
 		tilePrefab.transform.position = new Vector3(x, 0, z);
 		// Writes the world position back into the board data for later lookups.
-		tile.boardSquarePosition = tilePrefab.transform.position;
+		boardSquare.boardSquarePosition = tilePrefab.transform.position;
 	}
 	
 	private void SetupDice(CurrentGameData gameData)

@@ -53,8 +53,8 @@ public class PopUpControl : MonoBehaviour
         this.startPos = base.gameObject.transform.localPosition;
         this.EndPos = new Vector3(base.gameObject.transform.localPosition.x, base.gameObject.transform.localPosition.y - 110f, base.gameObject.transform.localPosition.z);
         this.tween = base.GetComponent<TweenPosition>();
-        this.tween.AddOnFinished(new EventDelegate.Callback(this.TweenComplete));
-        this.tween.AddOnFinished(new EventDelegate.Callback(this.TweenComplete2));
+        this.tween.AddOnFinished(new EventDelegate.Callback(this.OpenTweenComplete));
+        this.tween.AddOnFinished(new EventDelegate.Callback(this.CloseTweenComplete));
     }
 
     public IEnumerator PausePopUp(float time)
@@ -66,7 +66,7 @@ public class PopUpControl : MonoBehaviour
     /// <summary>
     /// Once the open tween finishes, the notice stays for 4 seconds and then closes itself.
     /// </summary>
-    private void TweenComplete()
+    private void OpenTweenComplete()
     {
         if (this.animationType == "Opening")
         {
@@ -79,7 +79,7 @@ public class PopUpControl : MonoBehaviour
     /// When the close finishes, the front entry is removed from both lists and the next notice is
     /// shown. Both lists need at least one entry, or RemoveAt throws.
     /// </summary>
-    private void TweenComplete2()
+    private void CloseTweenComplete()
     {
         if (this.animationType == "Closing")
         {

@@ -125,10 +125,10 @@ public class ScoreControl : MonoBehaviour
 																	 
 			Ranking.Reverse();	
 			
-			int count2 = 0;
+			int rank = 0;
 			foreach (PlayerInfo player in Ranking)
 			{
-				var scorerow = GUIInteractionControl.instance.ScoreRows[count2];
+				var scorerow = GUIInteractionControl.instance.ScoreRows[rank];
 				if(!player.playerBoard.quit)
 				{
 					scorerow.PlayerName.color = Color.black;
@@ -146,19 +146,19 @@ public class ScoreControl : MonoBehaviour
 				scorerow.TreeScore.text = player.playerBoard.scoreBoard.treeBonus.ToString();
 
 				var shipfirsts = scorerow.ScoreShields;
-				int playerCount = 0;
+				int shieldIndex = 0;
 				// Each first-to-reach flag maps to the shield at the same index, so ScoreShields
 				// needs one entry per shopFirstScores slot.
 				foreach (bool winner in player.playerBoard.scoreBoard.shopFirstScores)
 				{
-					shipfirsts[playerCount].SetActive(false);
+					shipfirsts[shieldIndex].SetActive(false);
 					if (winner)
-						shipfirsts[playerCount].SetActive(true);
-					playerCount++;
+						shipfirsts[shieldIndex].SetActive(true);
+					shieldIndex++;
 				}
 
-				count2++;
-				DebugSettings.DebugLog ( count2 + ": " + player.playerNick + ":  " + player.playerBoard.scoreBoard.trees + "/" + player.playerBoard.scoreBoard.TotalScore);
+				rank++;
+				DebugSettings.DebugLog ( rank + ": " + player.playerNick + ":  " + player.playerBoard.scoreBoard.trees + "/" + player.playerBoard.scoreBoard.TotalScore);
 			}
 		}
 		else if(GameController.instance.gameData.numPlayers == 1)
@@ -524,11 +524,11 @@ public class ScoreControl : MonoBehaviour
 		PlayerInfo player = GameController.instance.GetCurrentPlayer();
 		player.playerBoard.scoreBoard.TaxiScore = 0;
 		
-		foreach(List<BoardSquare> routes in taxiRoutes)
+		foreach(List<BoardSquare> route in taxiRoutes)
 		{
 			int taxis = 0;
 			List<BoardSquare> valideTaxis = new List<BoardSquare>();
-			foreach(BoardSquare square in routes)
+			foreach(BoardSquare square in route)
 			{
 				if(square.boardSquareType == BoardSquareTypeEnum.BoardSquareType.Taxi)
 				{

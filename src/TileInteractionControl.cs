@@ -82,15 +82,15 @@ public class TileInteractionControl : MonoBehaviour
     /// </summary>
     public Tile ReturnTileById(int id)
     {
-        Tile goToReturn = null;
+        Tile tileToReturn = null;
 
         foreach (var check in GameController.instance.currentTiles)
         {
-            if (((check as Tile).gameObject).GetInstanceID() == id)
+            if (check.gameObject.GetInstanceID() == id)
             {
-                goToReturn = (check as Tile);
+                tileToReturn = check;
             }
         }
-        return goToReturn;
+        return tileToReturn;
     }
 }

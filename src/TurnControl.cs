@@ -79,36 +79,36 @@ public class TurnControl : MonoBehaviour {
     /// </summary>
     public void CancelTurn() {
         if (ScoreControl.instance.six) {
-            int count2 = 0;
+            int count = 0;
             bool treeCancelled = false;
             foreach (TreeData data in GameController.instance.GetCurrentPlayer().playerBoard.treeData) {
                 if (!data.marked && !treeCancelled) {
                     treeCancelled = true;
                     // Unmarks the tree just before the first unmarked one, which is the last tree
                     // marked.
-                    GameController.instance.GetCurrentPlayer().playerBoard.treeData[count2 - 1].marked = false;
+                    GameController.instance.GetCurrentPlayer().playerBoard.treeData[count - 1].marked = false;
                 }
-                count2++;
+                count++;
             }
             // If every tree was marked the loop ends at Count, so the index is clamped to the last
             // tree before it is unmarked.
-            if (count2 > GameController.instance.GetCurrentPlayer().playerBoard.treeData.Count - 1) {
-                count2 = GameController.instance.GetCurrentPlayer().playerBoard.treeData.Count - 1;
+            if (count > GameController.instance.GetCurrentPlayer().playerBoard.treeData.Count - 1) {
+                count = GameController.instance.GetCurrentPlayer().playerBoard.treeData.Count - 1;
             }
-            Debug.Log(count2);
+            Debug.Log(count);
             Debug.Log(GameController.instance.GetCurrentPlayer().playerBoard.treeData.Count);
             if (!treeCancelled) {
-                GameController.instance.GetCurrentPlayer().playerBoard.treeData[count2].marked = false;
+                GameController.instance.GetCurrentPlayer().playerBoard.treeData[count].marked = false;
             }
-            count2 = 0;
+            count = 0;
             foreach (TreeData data in GameController.instance.GetCurrentPlayer().playerBoard.treeData) {
                 if (data.marked) {
-                    GUIInteractionControl.instance.trees[count2].TreeChecked(false);
+                    GUIInteractionControl.instance.trees[count].TreeChecked(false);
                 }
                 else {
-                    GUIInteractionControl.instance.trees[count2].TreeUnChecked();
+                    GUIInteractionControl.instance.trees[count].TreeUnChecked();
                 }
-                count2++;
+                count++;
             }
         }
 
