@@ -22,7 +22,7 @@ public class SmogControl : MonoBehaviour {
     {
 		// The smog sits half a unit right of the tile, at this object's height rather than the
 		// tile's.
-		Transform smog = PoolManager.Pools["Smog"].Spawn(smogPrefab, new Vector3(tile.transform.position.x + 0.5f, transform.position.y, tile.transform.position.z), new Quaternion(0, 0, 0, 1));
+		Transform smog = PoolManager.Pools["Smog"].Spawn(smogPrefab, new Vector3(tile.transform.position.x + 0.5f, transform.position.y, tile.transform.position.z), Quaternion.identity);
         // It keeps looping until SmogMoved turns looping off.
         smog.gameObject.GetComponent<ParticleSystem>().loop = true;
         tile.smog = smog;
