@@ -38,7 +38,7 @@ public class DiceControl : MonoBehaviour
         DebugSettings.DebugLog ("Press Die : " + die.currentDiceSide);
         if(die.currentDiceSide == DiceEnum.DiceSide.six){
             DicePressSix(true);
-            SmogControl.instance.CreateSmogAt (TileInteractionControl.instance.pickObject.gameObject.GetComponent<Tile>());
+            SmogControl.instance.CreateSmogAt (TileInteractionControl.instance.pickObject);
         } else {
             DicePressAll(true);
         }

@@ -739,7 +739,7 @@ public class GUIInteractionControl : MonoBehaviour
         // CameraInRoadScorePoisitionMain starts the walk and ScoreRoad adds to both.
         roadEndCount = 0;
         ScoredRoads = new List<RoadControl>();
-        Camera.main.GetComponent<CameraControl>().GotoRoadScorePosition(TileInteractionControl.instance.pickObject.GetComponent<Tile>().roadControl.roadEnd.gameObject.transform.position);
+        Camera.main.GetComponent<CameraControl>().GotoRoadScorePosition(TileInteractionControl.instance.pickObject.roadControl.roadEnd.gameObject.transform.position);
     }
 
     /// <summary>
@@ -861,22 +861,22 @@ public class GUIInteractionControl : MonoBehaviour
         DebugSettings.DebugLog("ScoreRoadEnd");
         // The straight effect is chosen when the roadEnd's road, where the effect is placed, is EW
         // or NS; any other case uses the curve effect.
-        if (TileInteractionControl.instance.pickObject.GetComponent<Tile>().roadControl.roadEnd.tile.currentTileData.roadType == RoadTypeEnum.RoadType.EW || TileInteractionControl.instance.pickObject.GetComponent<Tile>().roadControl.roadEnd.tile.currentTileData.roadType == RoadTypeEnum.RoadType.NS)
+        if (TileInteractionControl.instance.pickObject.roadControl.roadEnd.tile.currentTileData.roadType == RoadTypeEnum.RoadType.EW || TileInteractionControl.instance.pickObject.roadControl.roadEnd.tile.currentTileData.roadType == RoadTypeEnum.RoadType.NS)
         {
-            TileInteractionControl.instance.pickObject.GetComponent<Tile>().roadControl.ScoreStraight.gameObject.transform.position = TileInteractionControl.instance.pickObject.GetComponent<Tile>().roadControl.roadEnd.Road.transform.position;
-            TileInteractionControl.instance.pickObject.GetComponent<Tile>().roadControl.ScoreStraight.gameObject.transform.rotation = TileInteractionControl.instance.pickObject.GetComponent<Tile>().roadControl.roadEnd.Road.transform.rotation;
-            TileInteractionControl.instance.pickObject.GetComponent<Tile>().roadControl.ScoreStraight.gameObject.SetActive(true);
-            TileInteractionControl.instance.pickObject.GetComponent<Tile>().roadControl.ScoreStraight.Play();
+            TileInteractionControl.instance.pickObject.roadControl.ScoreStraight.gameObject.transform.position = TileInteractionControl.instance.pickObject.roadControl.roadEnd.Road.transform.position;
+            TileInteractionControl.instance.pickObject.roadControl.ScoreStraight.gameObject.transform.rotation = TileInteractionControl.instance.pickObject.roadControl.roadEnd.Road.transform.rotation;
+            TileInteractionControl.instance.pickObject.roadControl.ScoreStraight.gameObject.SetActive(true);
+            TileInteractionControl.instance.pickObject.roadControl.ScoreStraight.Play();
         }
         else
         {
-            TileInteractionControl.instance.pickObject.GetComponent<Tile>().roadControl.ScoreCurve.gameObject.transform.position = TileInteractionControl.instance.pickObject.GetComponent<Tile>().roadControl.roadEnd.Road.transform.position;
-            TileInteractionControl.instance.pickObject.GetComponent<Tile>().roadControl.ScoreCurve.gameObject.transform.rotation = TileInteractionControl.instance.pickObject.GetComponent<Tile>().roadControl.roadEnd.Road.transform.rotation;
-            TileInteractionControl.instance.pickObject.GetComponent<Tile>().roadControl.ScoreCurve.gameObject.SetActive(true);
-            TileInteractionControl.instance.pickObject.GetComponent<Tile>().roadControl.ScoreCurve.Play();
+            TileInteractionControl.instance.pickObject.roadControl.ScoreCurve.gameObject.transform.position = TileInteractionControl.instance.pickObject.roadControl.roadEnd.Road.transform.position;
+            TileInteractionControl.instance.pickObject.roadControl.ScoreCurve.gameObject.transform.rotation = TileInteractionControl.instance.pickObject.roadControl.roadEnd.Road.transform.rotation;
+            TileInteractionControl.instance.pickObject.roadControl.ScoreCurve.gameObject.SetActive(true);
+            TileInteractionControl.instance.pickObject.roadControl.ScoreCurve.Play();
         }
         
-        StartCoroutine(Pause.instance.RoadScoreDelay(0.3f, TileInteractionControl.instance.pickObject.GetComponent<Tile>().roadControl, TileInteractionControl.instance.pickObject.GetComponent<Tile>().roadControl, true));
+        StartCoroutine(Pause.instance.RoadScoreDelay(0.3f, TileInteractionControl.instance.pickObject.roadControl, TileInteractionControl.instance.pickObject.roadControl, true));
     }
     public void ScoreNextRoad(RoadControl scoringRoadControl, RoadControl scoringRoadControlPrev, bool first)
     {
@@ -893,13 +893,11 @@ public class GUIInteractionControl : MonoBehaviour
         Tile parkTile = TileInteractionControl.instance.ReturnTileById(ScoreControl.instance.connectedParks[0].tileId);
         if (parkTile.GetTileType() == Tile.TileType.park)
         {
-            ParkTilePrefab parkTilePrefab = parkTile.GetComponent<ParkTilePrefab>();
-            parkTilePrefab.ScoreHouses();
+            parkTile.GetComponent<ParkTilePrefab>().ScoreHouses();
         }
         else
         {
-            CenterParkTilePrefab centerParkTilePrefab = parkTile.GetComponent<CenterParkTilePrefab>();
-            centerParkTilePrefab.ScoreHouses();
+            parkTile.GetComponent<CenterParkTilePrefab>().ScoreHouses();
         }
     }
 

@@ -177,12 +177,11 @@ public class LoadGameData : MonoBehaviour
 	/// </summary>
 	public void CreateBoard (PlayerBoard playerBoard)
 	{
-		PlayerBoard current = playerBoard;
 		// row and columnPos count from 1, while the world position counts from 0.
 		int row = 1;
 		int z = 0;
         GameController.instance.currentTiles = new List<Tile>();
-        foreach(List<BoardSquare> list in current.RowList)
+        foreach(List<BoardSquare> list in playerBoard.RowList)
         {
             int column = 0;
             int columnPos = 1;

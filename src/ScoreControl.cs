@@ -193,7 +193,7 @@ public class ScoreControl : MonoBehaviour
 			else
 			{
 				ScoreUIControl.instance.SinglePlayerHighScore.text = player.playerBoard.scoreBoard.TotalScore.ToString();
-				PlayerPrefs.SetInt("singlPlayerHighestScore", (int) player.playerBoard.scoreBoard.TotalScore);
+				PlayerPrefs.SetInt("singlPlayerHighestScore", player.playerBoard.scoreBoard.TotalScore);
 			}
 
 			//achievements

@@ -54,7 +54,7 @@ public class TileInteractionControl : MonoBehaviour
         GUIInteractionControl.instance.SetGuiState("Zoomed");
         BoardController.instance.DeactivateAllTiles();
         Camera.main.gameObject.GetComponent<CameraControl>().ZoomToTile(pickObject.gameObject);
-        GameController.instance.selectedTile = pickObject.gameObject.GetComponent<Tile>();
+        GameController.instance.selectedTile = pickObject;
         GameController.instance.selectedTile.SelectedTile.SetActive(true);
 
         // The first-zoom tutorial is skipped for park and center park tiles, which take houses
