@@ -4,10 +4,6 @@ public class FriendInvitePrefab : MonoBehaviour
 {
     public UILabel playerName;
 
-    public FriendInvitePrefab()
-    {
-    }
-
     public void Clicked()
     {
         if (GameController.instance.SFXEnabled)

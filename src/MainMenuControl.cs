@@ -130,10 +130,6 @@ public class MainMenuControl : MonoBehaviour
 
     public UIPanel gamePanel;
 
-    public MainMenuControl()
-    {
-    }
-
     private void Awake()
     {
         instance = this;

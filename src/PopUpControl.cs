@@ -24,10 +24,6 @@ public class PopUpControl : MonoBehaviour
 
     public UILabel label;
 
-    public PopUpControl()
-    {
-    }
-
     public void Click()
     {
         DebugSettings.DebugLog("PopUpClick");

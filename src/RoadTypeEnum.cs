@@ -1,11 +1,6 @@
 using UnityEngine;
 
 public class RoadTypeEnum : MonoBehaviour {
-	public RoadTypeEnum ()
-    {
-
-    }
-
     /// <summary>
     /// Road directions as compass pairs: straight north-south or east-west, or a bend between two
     /// sides.

@@ -7,8 +7,6 @@ using UnityEngine;
 public class TurnControl : MonoBehaviour {
     public static TurnControl instance = null;
 
-    public TurnControl() {
-    }
     private void Awake() {
         // Set in Awake so other components can use instance from their own Start.
         instance = this;
