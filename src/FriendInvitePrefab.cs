@@ -8,7 +8,7 @@ public class FriendInvitePrefab : MonoBehaviour
     {
         if (GameController.instance.SFXEnabled)
         {
-            MasterAudio.PlaySound("menu", 1f, null, 0f, null, false, false);
+            MasterAudio.PlaySound("menu");
         }
     }
 }

@@ -171,7 +171,7 @@ public class GUIInteractionControl : MonoBehaviour
     public void EnableMusic()
     {
         if(GameController.instance.SFXEnabled)
-            MasterAudio.PlaySound("menu", 1.0f, null, 0.0f, null, false, false);
+            MasterAudio.PlaySound("menu");
         if (GameController.instance.MusicEnabled)
         {
             GameController.instance.MusicEnable(false);
@@ -189,7 +189,7 @@ public class GUIInteractionControl : MonoBehaviour
     public void EnableSFX()
     {
         if (GameController.instance.SFXEnabled)
-            MasterAudio.PlaySound("menu", 1.0f, null, 0.0f, null, false, false);
+            MasterAudio.PlaySound("menu");
         if (GameController.instance.SFXEnabled)
         {
             GameController.instance.SFXEnable(false);
@@ -236,7 +236,7 @@ public class GUIInteractionControl : MonoBehaviour
     public void ConfirmForfeit()
     {
         if (GameController.instance.SFXEnabled)
-            MasterAudio.PlaySound("menu", 1.0f, null, 0.0f, null, false, false);
+            MasterAudio.PlaySound("menu");
         Analytics.gua.beginHit(GoogleUniversalAnalytics.HitType.Event);
 
         Analytics.gua.addEventCategory("Matchmaking");
@@ -257,7 +257,7 @@ public class GUIInteractionControl : MonoBehaviour
     public void CancelForfeit()
     {
         if (GameController.instance.SFXEnabled)
-            MasterAudio.PlaySound("menu", 1.0f, null, 0.0f, null, false, false);
+            MasterAudio.PlaySound("menu");
         ConfirmForfeitDialog.SetActive(false);
         settingsMenu.gameObject.SetActive(true);
     }
@@ -320,42 +320,42 @@ public class GUIInteractionControl : MonoBehaviour
     public void LoadPlayer1()
     {
         if (GameController.instance.SFXEnabled)
-            MasterAudio.PlaySound("menu", 1.0f, null, 0.0f, null, false, false);
+            MasterAudio.PlaySound("menu");
         LoadGameData.instance.loadPlayer(0);
         EnableControl();
     }
     public void LoadPlayer2()
     {
         if (GameController.instance.SFXEnabled)
-            MasterAudio.PlaySound("menu", 1.0f, null, 0.0f, null, false, false);
+            MasterAudio.PlaySound("menu");
         LoadGameData.instance.loadPlayer(1);
         EnableControl();
     }
     public void LoadPlayer3()
     {
         if (GameController.instance.SFXEnabled)
-            MasterAudio.PlaySound("menu", 1.0f, null, 0.0f, null, false, false);
+            MasterAudio.PlaySound("menu");
         LoadGameData.instance.loadPlayer(2);
         EnableControl();
     }
     public void LoadPlayer4()
     {
         if (GameController.instance.SFXEnabled)
-            MasterAudio.PlaySound("menu", 1.0f, null, 0.0f, null, false, false);
+            MasterAudio.PlaySound("menu");
         LoadGameData.instance.loadPlayer(3);
         EnableControl();
     }
     public void LoadPlayer5()
     {
         if (GameController.instance.SFXEnabled)
-            MasterAudio.PlaySound("menu", 1.0f, null, 0.0f, null, false, false);
+            MasterAudio.PlaySound("menu");
         LoadGameData.instance.loadPlayer(4);
         EnableControl();
     }
     public void LoadPlayer6()
     {
         if (GameController.instance.SFXEnabled)
-            MasterAudio.PlaySound("menu", 1.0f, null, 0.0f, null, false, false);
+            MasterAudio.PlaySound("menu");
         LoadGameData.instance.loadPlayer(5);
         EnableControl();
     }
@@ -393,14 +393,14 @@ public class GUIInteractionControl : MonoBehaviour
     public void EndTurn()
     {
         if (GameController.instance.SFXEnabled)
-            MasterAudio.PlaySound("menu", 1.0f, null, 0.0f, null, false, false);
+            MasterAudio.PlaySound("menu");
         DebugSettings.DebugLog("End Turn");
         TurnControl.instance.EndTurn();
     }
     public void ResetTurn()
     {
         if (GameController.instance.SFXEnabled)
-            MasterAudio.PlaySound("menu", 1.0f, null, 0.0f, null, false, false);
+            MasterAudio.PlaySound("menu");
         TurnControl.instance.ResetTurn();
     }
     public void UnZoom()
@@ -482,7 +482,7 @@ public class GUIInteractionControl : MonoBehaviour
     public void HideTreeWarning()
     {
         if(GameController.instance.SFXEnabled)
-            MasterAudio.PlaySound("menu", 1.0f, null, 0.0f, null, false, false);
+            MasterAudio.PlaySound("menu");
         treeWarning.SetActive(false);
         TurnControlsVisible(true);
         TileInteractionControl.instance.EnableTouch();
@@ -493,7 +493,7 @@ public class GUIInteractionControl : MonoBehaviour
     public void HideTreeWarningAndEndTurn()
     {
         if (GameController.instance.SFXEnabled)
-            MasterAudio.PlaySound("menu", 1.0f, null, 0.0f, null, false, false);
+            MasterAudio.PlaySound("menu");
         treeWarning.SetActive(false);
       
         TurnControlsVisible(true);
@@ -511,7 +511,7 @@ public class GUIInteractionControl : MonoBehaviour
     public void HideTreeWarningSixes()
     {
         if (GameController.instance.SFXEnabled)
-            MasterAudio.PlaySound("menu", 1.0f, null, 0.0f, null, false, false);
+            MasterAudio.PlaySound("menu");
         treeWarningSixes.SetActive(false);
         TurnControlsVisible(true);
         TileInteractionControl.instance.EnableTouch();
@@ -519,7 +519,7 @@ public class GUIInteractionControl : MonoBehaviour
     public void HideTreeWarningAndEndTurnSixes()
     {
         if (GameController.instance.SFXEnabled)
-            MasterAudio.PlaySound("menu", 1.0f, null, 0.0f, null, false, false);
+            MasterAudio.PlaySound("menu");
         treeWarningSixes.SetActive(false);
         TurnControlsVisible(true);
         TileInteractionControl.instance.EnableTouch();
@@ -529,7 +529,7 @@ public class GUIInteractionControl : MonoBehaviour
     public void ShowMenu()
     {
         if(GameController.instance.SFXEnabled)
-            MasterAudio.PlaySound("menu", 1.0f, null, 0.0f, null, false, false);
+            MasterAudio.PlaySound("menu");
         CheckMusicButtons();
         settingsMenu.SetActive(true);
         TurnControlsVisible(false);
@@ -539,7 +539,7 @@ public class GUIInteractionControl : MonoBehaviour
     public void HideMenu()
     {
         if (GameController.instance.SFXEnabled)
-            MasterAudio.PlaySound("menu", 1.0f, null, 0.0f, null, false, false);
+            MasterAudio.PlaySound("menu");
         settingsMenu.SetActive(false);
         TurnControlsVisible(true);
         TileInteractionControl.instance.EnableTouch();
@@ -565,7 +565,7 @@ public class GUIInteractionControl : MonoBehaviour
     public void HideNoPossibleMovesPopUp()
     {
         if (GameController.instance.SFXEnabled)
-            MasterAudio.PlaySound("menu", 1.0f, null, 0.0f, null, false, false);
+            MasterAudio.PlaySound("menu");
         NoPossibleMovesPopup.SetActive(false);
        
         TurnControlsVisible(true);
@@ -599,7 +599,7 @@ public class GUIInteractionControl : MonoBehaviour
         if (!instance.LastRoundWarning.activeSelf)
         {
             if (GameController.instance.SFXEnabled)
-                MasterAudio.PlaySound("menu", 1.0f, null, 0.0f, null, false, false);
+                MasterAudio.PlaySound("menu");
 
             playerTurnPopUp.SetActive(false);
             TurnControlsVisible(true);
@@ -645,7 +645,7 @@ public class GUIInteractionControl : MonoBehaviour
     public void HideFinalScorePanelSinglePlayer()
     {
         if (GameController.instance.SFXEnabled)
-            MasterAudio.PlaySound("menu", 1.0f, null, 0.0f, null, false, false);
+            MasterAudio.PlaySound("menu");
         finalScorePopupSinglePlayer.gameObject.SetActive(false);
         ShowScoresButtonSinglePlayer.SetActive(true);
         viewModeButton.gameObject.SetActive(true);
@@ -666,7 +666,7 @@ public class GUIInteractionControl : MonoBehaviour
     public void HideFinalScorePanel()
     {
         if (GameController.instance.SFXEnabled)
-            MasterAudio.PlaySound("menu", 1.0f, null, 0.0f, null, false, false);
+            MasterAudio.PlaySound("menu");
         finalScorePopup.gameObject.SetActive(false);
         ShowScoresButton.SetActive(true);
         viewModeButton.gameObject.SetActive(true);
@@ -800,7 +800,7 @@ public class GUIInteractionControl : MonoBehaviour
                     roadControl.Connection2Tile.roadControl.ScoreStraight.gameObject.SetActive(true);
                     roadControl.Connection2Tile.roadControl.ScoreStraight.Play();
                     if (GameController.instance.SFXEnabled)
-                        MasterAudio.PlaySound("shimmer", 1.0f, null, 0.0f, null, false, false);
+                        MasterAudio.PlaySound("shimmer");
                 }
                 else
                 {
@@ -809,7 +809,7 @@ public class GUIInteractionControl : MonoBehaviour
                     roadControl.Connection2Tile.roadControl.ScoreCurve.gameObject.SetActive(true);
                     roadControl.Connection2Tile.roadControl.ScoreCurve.Play();
                     if (GameController.instance.SFXEnabled)
-                        MasterAudio.PlaySound("shimmer", 1.0f, null, 0.0f, null, false, false);
+                        MasterAudio.PlaySound("shimmer");
                 }
                 // If the first tile extends both ways, two chains run at once and firstScored is
                 // set, so this call adds no end; each chain then adds one end when it stops.

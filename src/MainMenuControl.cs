@@ -176,7 +176,7 @@ public class MainMenuControl : MonoBehaviour
     {
         if (GameController.instance.SFXEnabled)
         {
-            MasterAudio.PlaySound("menu", 1f, null, 0f, null, false, false);
+            MasterAudio.PlaySound("menu");
         }
         this.MatchToDelete.DeleteGame();
         this.ConfirmMatchDelete.SetActive(false);
@@ -186,7 +186,7 @@ public class MainMenuControl : MonoBehaviour
     {
         if (GameController.instance.SFXEnabled)
         {
-            MasterAudio.PlaySound("menu", 1f, null, 0f, null, false, false);
+            MasterAudio.PlaySound("menu");
         }
         this.ConfirmMatchDelete.SetActive(false);
     }
@@ -575,7 +575,7 @@ public class MainMenuControl : MonoBehaviour
                 {
                     if (GameController.instance.SFXEnabled)
                     {
-                        MasterAudio.PlaySound("menu", 1f, null, 0f, null, false, false);
+                        MasterAudio.PlaySound("menu");
                     }
                     DebugSettings.DebugLog("Start Clicked");
                     Analytics.gua.sendAppScreenHit("GameList");
@@ -590,7 +590,7 @@ public class MainMenuControl : MonoBehaviour
                     DebugSettings.DebugLog("Multiplayer Clicked");
                     if (GameController.instance.SFXEnabled)
                     {
-                        MasterAudio.PlaySound("menu", 1f, null, 0f, null, false, false);
+                        MasterAudio.PlaySound("menu");
                     }
                     Analytics.gua.sendAppScreenHit("CreateMultiplayer");
                     this.DisableTouch();
@@ -613,7 +613,7 @@ public class MainMenuControl : MonoBehaviour
                     this.backButton.SetActive(false);
                     if (GameController.instance.SFXEnabled)
                     {
-                        MasterAudio.PlaySound("menu", 1f, null, 0f, null, false, false);
+                        MasterAudio.PlaySound("menu");
                     }
                     DebugSettings.DebugLog("Local Play Clicked");
                     Analytics.gua.sendAppScreenHit("CreateLocal");
@@ -628,7 +628,7 @@ public class MainMenuControl : MonoBehaviour
                 {
                     if (GameController.instance.SFXEnabled)
                     {
-                        MasterAudio.PlaySound("menu", 1f, null, 0f, null, false, false);
+                        MasterAudio.PlaySound("menu");
                     }
                     if (!this.online)
                     {
@@ -701,7 +701,7 @@ public class MainMenuControl : MonoBehaviour
                     {
                         if (GameController.instance.SFXEnabled)
                         {
-                            MasterAudio.PlaySound("menu", 1f, null, 0f, null, false, false);
+                            MasterAudio.PlaySound("menu");
                         }
                         DebugSettings.DebugLog("Name Input");
                         RemoveNameInputs();
@@ -714,7 +714,7 @@ public class MainMenuControl : MonoBehaviour
                     {
                         if (GameController.instance.SFXEnabled)
                         {
-                            MasterAudio.PlaySound("menu", 1f, null, 0f, null, false, false);
+                            MasterAudio.PlaySound("menu");
                         }
                         DebugSettings.DebugLog("Name Input");
                         RemoveNameInputs();
@@ -725,7 +725,7 @@ public class MainMenuControl : MonoBehaviour
                     {
                         if (GameController.instance.SFXEnabled)
                         {
-                            MasterAudio.PlaySound("menu", 1f, null, 0f, null, false, false);
+                            MasterAudio.PlaySound("menu");
                         }
                         DebugSettings.DebugLog("Name Input");
                         RemoveNameInputs();
@@ -736,7 +736,7 @@ public class MainMenuControl : MonoBehaviour
                     {
                         if (GameController.instance.SFXEnabled)
                         {
-                            MasterAudio.PlaySound("menu", 1f, null, 0f, null, false, false);
+                            MasterAudio.PlaySound("menu");
                         }
                         DebugSettings.DebugLog("Name Input");
                         RemoveNameInputs();
@@ -747,7 +747,7 @@ public class MainMenuControl : MonoBehaviour
                     {
                         if (GameController.instance.SFXEnabled)
                         {
-                            MasterAudio.PlaySound("menu", 1f, null, 0f, null, false, false);
+                            MasterAudio.PlaySound("menu");
                         }
                         DebugSettings.DebugLog("Name Input");
                         RemoveNameInputs();
@@ -758,7 +758,7 @@ public class MainMenuControl : MonoBehaviour
                     {
                         if (GameController.instance.SFXEnabled)
                         {
-                            MasterAudio.PlaySound("menu", 1f, null, 0f, null, false, false);
+                            MasterAudio.PlaySound("menu");
                         }
                         DebugSettings.DebugLog("Name Input");
                         RemoveNameInputs();
@@ -770,14 +770,14 @@ public class MainMenuControl : MonoBehaviour
                 {
                     if (GameController.instance.SFXEnabled)
                     {
-                        MasterAudio.PlaySound("menu", 1f, null, 0f, null, false, false);
+                        MasterAudio.PlaySound("menu");
                     }
                 }
                 if (gesture.pickObject.name == this.AddPlayer2.name)
                 {
                     if (GameController.instance.SFXEnabled)
                     {
-                        MasterAudio.PlaySound("menu", 1f, null, 0f, null, false, false);
+                        MasterAudio.PlaySound("menu");
                     }
                     DebugSettings.DebugLog("AddPlayer");
                     // Removing a player hides only this slot. Slots and "+" buttons further down
@@ -799,7 +799,7 @@ public class MainMenuControl : MonoBehaviour
             {
                 if (GameController.instance.SFXEnabled)
                 {
-                    MasterAudio.PlaySound("menu", 1f, null, 0f, null, false, false);
+                    MasterAudio.PlaySound("menu");
                 }
                 DebugSettings.DebugLog("AddPlayer");
                 if (!this.Player3Name.gameObject.activeSelf)
@@ -818,7 +818,7 @@ public class MainMenuControl : MonoBehaviour
             {
                 if (GameController.instance.SFXEnabled)
                 {
-                    MasterAudio.PlaySound("menu", 1f, null, 0f, null, false, false);
+                    MasterAudio.PlaySound("menu");
                 }
                 DebugSettings.DebugLog("AddPlayer");
                 if (!this.Player4Name.gameObject.activeSelf)
@@ -837,7 +837,7 @@ public class MainMenuControl : MonoBehaviour
             {
                 if (GameController.instance.SFXEnabled)
                 {
-                    MasterAudio.PlaySound("menu", 1f, null, 0f, null, false, false);
+                    MasterAudio.PlaySound("menu");
                 }
                 DebugSettings.DebugLog("AddPlayer");
                 if (!this.Player5Name.gameObject.activeSelf)
@@ -860,7 +860,7 @@ public class MainMenuControl : MonoBehaviour
             {
                 if (GameController.instance.SFXEnabled)
                 {
-                    MasterAudio.PlaySound("menu", 1f, null, 0f, null, false, false);
+                    MasterAudio.PlaySound("menu");
                 }
                 DebugSettings.DebugLog("AddPlayer");
                 if (!this.Player6Name.gameObject.activeSelf)
@@ -931,7 +931,7 @@ public class MainMenuControl : MonoBehaviour
     {
         if (GameController.instance.SFXEnabled)
         {
-            MasterAudio.PlaySound("menu", 1f, null, 0f, null, false, false);
+            MasterAudio.PlaySound("menu");
         }
         DebugSettings.DebugLog("User selected multiplayer");
         this.backButton.SetActive(false);
@@ -1014,7 +1014,7 @@ public class MainMenuControl : MonoBehaviour
     {
         if (GameController.instance.SFXEnabled)
         {
-            MasterAudio.PlaySound("menu", 1f, null, 0f, null, false, false);
+            MasterAudio.PlaySound("menu");
         }
         this.backButton.SetActive(true);
         this.FriendList.SetActive(false);

@@ -8,8 +8,7 @@ namespace DarkTonic.MasterAudio { public static class NamespaceMarker { } }
 
 public static class MasterAudio
 {
-    public static void PlaySound(string sType, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f,
-        string variationName = null, bool attachToSource = false, bool isChaining = false)
+    public static void PlaySound(string sType)
     {
         Console.WriteLine("[sound] " + sType);
     }
