@@ -212,17 +212,17 @@ public class ScoreControl : MonoBehaviour
 			}
 			
 			//All building no park
-			bool spark = true;
+			bool allBuildingsHaveRoads = true;
 			foreach(Tile tile in GameController.instance.currentTiles)
 			{
 				// Any tile that is not a road and not a park or center park clears the flag, so
 				// the award needs every placed non-road tile to be a park.
 				if(!tile.currentTileData.road && tile.m_type != Tile.TileType.park && tile.m_type != Tile.TileType.centerPark)
 				{
-					spark = false;
+					allBuildingsHaveRoads = false;
 				}
 			}
-			if(spark)
+			if(allBuildingsHaveRoads)
 			{
 				PlayerPrefs.SetInt("singlePlayerAchievement2", 3);
 				singlePlayerAchievements[1] = 3;
@@ -444,7 +444,7 @@ public class ScoreControl : MonoBehaviour
 	
 	public bool CheckForScoringOptions(Tile tile) 
 	{
-		bool isHouse = false;
+		bool buildingScored = false;
 		DebugSettings.DebugLog("Check for scoring");
 		
 		if(tile.currentTileData.boardSquareType == BoardSquareTypeEnum.BoardSquareType.Hotel)
@@ -452,18 +452,18 @@ public class ScoreControl : MonoBehaviour
 			DebugSettings.DebugLog("Scoring as Hotel");
 			// Road length counts the hotel tile itself plus each connected road square, e.g. 4
 			// connected roads gives 5.
-			isHouse = ScoreHotel(tile.roadControl.connectedRoads.Count+1);
+			buildingScored = ScoreHotel(tile.roadControl.connectedRoads.Count+1);
 		}
 		else if(tile.currentTileData.boardSquareType == BoardSquareTypeEnum.BoardSquareType.Shop)
 		{
 			DebugSettings.DebugLog("Scoring as Shop");
-			isHouse = ScoreShop(tile);
+			buildingScored = ScoreShop(tile);
 		}
 		
 		// Taxis are rescored on every placement because any new road can join or split routes.
 		ScoreTaxis();
 		GetTotalScoreForPlayer(GameController.instance.GetCurrentPlayer());
-		return isHouse;
+		return buildingScored;
 	}
 	
 	public void ScoreTaxis()
@@ -571,7 +571,7 @@ public class ScoreControl : MonoBehaviour
 	/// </summary>
 	public bool ScoreHotel(int roadLength)
 	{
-		bool isHouse = true;
+		bool tierScored = true;
 		DebugSettings.DebugLog("Checking for hotel score with road length " + roadLength);
 		if(roadLength >= 15 && !GameController.instance.GetCurrentPlayer().playerBoard.scoreBoard.hotelScores[5])
 		{
@@ -618,10 +618,10 @@ public class ScoreControl : MonoBehaviour
 		}
 		else
 		{
-			isHouse = false;
+			tierScored = false;
 			HotelScoreToHighlight = 0;
 		}
-		return isHouse;
+		return tierScored;
 	}
 	
 	public bool ScoreShop(Tile tile)
