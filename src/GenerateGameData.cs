@@ -302,9 +302,8 @@ public class GenerateGameData : MonoBehaviour {
 			boardSquareRow1Column4.parkTile.House3 = true;
 		}
 
-		// This square's road flag is never set and keeps its default value.
 		boardSquareRow1Column5.boardSquareType = BoardSquareTypeEnum.BoardSquareType.Shop;
-		boardSquareRow1Column2.road = false;
+		boardSquareRow1Column5.road = false;
 
 		System.Collections.Generic.List<BoardSquare> row1 = new System.Collections.Generic.List<BoardSquare>();
 		row1.Add(boardSquareRow1Column1);
