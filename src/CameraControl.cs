@@ -267,7 +267,7 @@ public class CameraControl : MonoBehaviour
         }
         else
         {
-            LeanTween.move(gameObject, new Vector3(startPosition2d.x, startPosition2d.y, startPosition2d.z), .1f).setEase(LeanTweenType.easeInOutQuad);
+            LeanTween.move(gameObject, startPosition2d, .1f).setEase(LeanTweenType.easeInOutQuad);
             // The half-height goes back to the default 17.5, and the flat matrix is rebuilt
             // because the zoom methods overwrite it.
             orthographicSize = 17.5f;
@@ -313,7 +313,7 @@ public class CameraControl : MonoBehaviour
         {
             // In 2D the move waits 0.5 seconds and then runs for 0.5 seconds, while the projection
             // widens during the first half second.
-            LeanTween.move(gameObject, new Vector3(startPosition2d.x, startPosition2d.y, startPosition2d.z), .5f).setOnComplete(CameraToOrigin).setDelay(.5f).setEase(LeanTweenType.easeInOutQuad);
+            LeanTween.move(gameObject, startPosition2d, .5f).setOnComplete(CameraToOrigin).setDelay(.5f).setEase(LeanTweenType.easeInOutQuad);
             orthographicSize = 17.5f;
             ortho = Matrix4x4.Ortho(-orthographicSize*aspect, orthographicSize*aspect, -orthographicSize , orthographicSize, near, far);
         	blender.BlendToMatrix(ortho, .5f, false);

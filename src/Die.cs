@@ -81,7 +81,7 @@ public class Die : MonoBehaviour
         DiceEnum.DiceSide selectedSide = (DiceEnum.DiceSide)randomSide;
         // The rolled face is written to the shared dice state before the spin starts, so game
         // logic sees the result while the die is still turning.
-        GameController.instance.gameData.diceState.WhiteDice[i].face = (DiceEnum.DiceSide)randomSide;
+        GameController.instance.gameData.diceState.WhiteDice[i].face = selectedSide;
         RandomSpin(selectedSide);
 
     }
@@ -106,7 +106,7 @@ public class Die : MonoBehaviour
 		
 		
 		DiceEnum.DiceSide selectedSide = (DiceEnum.DiceSide)randomSide;
-		GameController.instance.gameData.diceState.blueDieFace = (DiceEnum.DiceSide)randomSide;
+		GameController.instance.gameData.diceState.blueDieFace = selectedSide;
 		RandomSpin(selectedSide);
 		
 	}
